@@ -1,0 +1,7 @@
+namespace Seldaza.ImageLoader.DataModels
+{
+    public class ImageProcessingParameters
+    {
+        public double SuperPresetValue { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Seldaza.ImageLogic.Enums
+{
+    /// <summary>
+    /// Interface languages offered.
+    /// </summary>
+    public enum CultureEnum
+    {
+        English,
+        German,
+        Spanish
+    }
+}

@@ -1,0 +1,18 @@
+namespace Seldaza.ImageLogic.ProgresStausCollection
+{
+    /// <summary>
+    /// IProgress status collection interface
+    /// </summary>
+    public interface IProgressStatusCollection
+    {
+        /// <summary>
+        /// Get first progress status
+        /// </summary>
+        string GetFirstStatus();
+
+        /// <summary>
+        /// Get next progress status
+        /// </summary>
+        string GetNextStatus();
+    }
+}
