@@ -57,7 +57,7 @@ namespace Seldaza.MessageDialog
 
 			_isMessaging = true;
 
-			_soundWorker.Play(SoundEnum.Error);
+			_soundWorker.Play(SoundEnum.Attention);
 
 			// Invoke blocks until the box is dismissed, so the flag stays set for the whole time
 			// it is on screen.

@@ -58,7 +58,7 @@ namespace Seldaza.MessageDialog
 		{
 			if (isSoundEnabled)
 			{
-				_soundWorker.Play(SoundEnum.Error);
+				_soundWorker.Play(SoundEnum.Attention);
 			}
 
 			// A WPF window cannot be shown again after Close, so every call needs a fresh view.

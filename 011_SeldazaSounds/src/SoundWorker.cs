@@ -1,7 +1,7 @@
 using System;
 using System.Media;
 using Seldaza.ImageLogic.Events;
-using Seldaza.ImageLogic.Events.CommonEvents.CommonSettingEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.CommonSettingEvents;
 using Seldaza.Sounds.Properties;
 using Prism.Events;
 

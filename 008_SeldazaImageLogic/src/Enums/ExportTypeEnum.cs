@@ -9,6 +9,8 @@ namespace Seldaza.ImageLogic.Enums
         File,
         Facebook,
         Twitter,
-        Email
+        Email,
+        Dropbox,
+        Cancel
     }
 }

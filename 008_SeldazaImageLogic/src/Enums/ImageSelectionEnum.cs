@@ -7,6 +7,7 @@ namespace Seldaza.ImageLogic.Enums
     {
         All,
         Checked,
-        Single
+        Single,
+        None
     }
 }

@@ -40,7 +40,7 @@ namespace Seldaza.ImageLogic.ImageLogics.ImageContainer
         /// Set count of available Images
         /// </summary>
         /// <param name="imagesCount">New ImagesCount</param>
-        void SetImagesCount(int imagesCount, bool canAddRange = false);
+        void SetImagesCount(int imagesCount, bool loadedIsFull = false);
         /// <summary>
         /// Set Range of images as checked
         /// </summary>
