@@ -1,5 +1,6 @@
 using Seldaza.ImageLogic.Events;
 using Prism.Events;
+using CommonEvents = Seldaza.ImageLogic.Events.CommonEvents;
 
 namespace Seldaza.WebView.Models
 {

@@ -48,7 +48,7 @@ namespace Seldaza.Tests.Analytics
                 var track = Task.Run(() => new GoogleEventTracker().Login.TrackLoginViewLoading());
 
                 Assert.True(await Task.WhenAny(accept, Task.Delay(TimeSpan.FromSeconds(20))) == accept, "No request reached the proxy.");
-                using (var client = accept.Result)
+                using (var client = await accept)
                 {
                     var requestLine = new StreamReader(client.GetStream()).ReadLine();
                     Assert.Equal("CONNECT www.google-analytics.com:443 HTTP/1.1", requestLine);

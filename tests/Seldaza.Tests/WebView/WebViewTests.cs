@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Threading;
+using CefSharp;
+using Seldaza.ImageLogic.Events;
+using Seldaza.WebView.Helpers;
+using Seldaza.WebView.Interfaces;
+using Seldaza.WebView.ViewModels;
+using Xunit;
+using static Seldaza.ImageLogic.Events.CommonEvents.WebEvents;
+
+namespace Seldaza.Tests.WebView
+{
+    public class WebViewTests
+    {
+        private class Settings : IWebBrowserSettings
+        {
+            public string Title { get; set; }
+            public string IconFile { get; set; }
+            public string BrowserUri { get; set; }
+            public List<string> JavaScriptList { get; set; }
+            public ICefJsObjectContainer CefJsObjectContainer { get; set; }
+            public List<string> UriListToNotifyOnRequest { get; set; }
+            public List<string> UriListToNotifyOnResponse { get; set; }
+        }
+
+        private class Request : IRequest
+        {
+            public string Url { get; set; }
+        }
+
+        private class Response : IResponse
+        {
+            public int StatusCode { get; set; }
+            public string StatusText { get; set; }
+            public string MimeType { get; set; }
+        }
+
+        private class Callback : ICallback
+        {
+            public readonly ManualResetEventSlim Continued = new ManualResetEventSlim();
+            public void Continue() => Continued.Set();
+            public void Dispose() { }
+        }
+
+        private static IRequestHandler CreateRequestHandler()
+        {
+            var settings = new Settings
+            {
+                UriListToNotifyOnRequest = new List<string> { "https://api.seldaza.example/quit" },
+                UriListToNotifyOnResponse = new List<string> { "https://api.seldaza.example/user" }
+            };
+            return new WebViewModel(settings).GetRequestHandler();
+        }
+
+        [Fact]
+        public void ListedRequest_ReachesUriRequested_UnlistedDoesNot()
+        {
+            var requested = new List<string>();
+            EventContainer.EventInstance.EventAggregator.GetEvent<UriRequested>().Subscribe(requested.Add);
+            var handler = CreateRequestHandler();
+
+            handler.OnBeforeResourceLoad(null, null, new Request { Url = "https://api.seldaza.example/quit" });
+            handler.OnBeforeResourceLoad(null, null, new Request { Url = "https://elsewhere.example/quit" });
+
+            Assert.Equal(new[] { "https://api.seldaza.example/quit" }, requested);
+        }
+
+        [Fact]
+        public void ListedResponse_BodyReachesWebResponseReceivedUnchanged()
+        {
+            var received = new List<string>();
+            EventContainer.EventInstance.EventAggregator.GetEvent<WebResponseReceived>().Subscribe(received.Add);
+            var handler = CreateRequestHandler();
+            const string body = "{\"success\":\"true\",\"data\":{\"email\":\"ä@example.com\"}}";
+
+            Assert.Null(handler.GetResourceResponseFilter(null, null, new Request { Url = "https://elsewhere.example/user" }, null));
+            var filter = handler.GetResourceResponseFilter(null, null, new Request { Url = "https://api.seldaza.example/user?token=1" }, null);
+            var dataIn = new MemoryStream(Encoding.UTF8.GetBytes(body));
+            var dataOut = new MemoryStream(new byte[dataIn.Length]);
+            dataOut.SetLength(0);
+            filter.Filter(dataIn, out _, dataOut, out _);
+
+            Assert.Equal(new[] { body }, received);
+            Assert.Equal(body, Encoding.UTF8.GetString(dataOut.ToArray()));
+        }
+
+        [Fact]
+        public void ResourceScheme_ServesEmbeddedPageWithMimeType_AndRefusesMissingOne()
+        {
+            var factory = new EmbeddedResourceSchemeHandlerFactory();
+
+            var handler = factory.Create(null, null, EmbeddedResourceSchemeHandlerFactory.SchemeName, null);
+            var callback = new Callback();
+            Assert.True(handler.ProcessRequest(new Request { Url = "resource://res/trial.html" }, callback));
+            Assert.True(callback.Continued.Wait(5000));
+            var response = new Response();
+            handler.GetResponseHeaders(response, out var length, out _);
+            var page = new MemoryStream(new byte[length]);
+            handler.ReadResponse(page, out var read, new Callback());
+
+            Assert.Equal("text/html", response.MimeType);
+            Assert.Equal(200, response.StatusCode);
+            Assert.Equal(length, read);
+            Assert.Contains("https://api.seldaza.example/continue-trial", Encoding.UTF8.GetString(page.ToArray()));
+
+            var missing = factory.Create(null, null, EmbeddedResourceSchemeHandlerFactory.SchemeName, null);
+            Assert.False(missing.ProcessRequest(new Request { Url = "resource://res/missing.html" }, new Callback()));
+        }
+    }
+}
