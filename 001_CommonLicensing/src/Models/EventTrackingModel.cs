@@ -20,13 +20,13 @@ namespace Common.Licensing.Models
         {
             switch (uri)
             {
-                case "https://api.vendor.example/quit":
+                case "https://api.seldaza.example/quit":
                     TrackQuitEvent();
                     return;
-                case "https://api.vendor.example/continue-trial":
+                case "https://api.seldaza.example/continue-trial":
                     TrackContinueTrialEvent();
                     return;
-                case "https://vendor.example/rd/inapp_profile":
+                case "https://seldaza.example/rd/inapp_profile":
                     TrackUnlockProfileEvent(isQuiting);
                     return;
             }

@@ -610,7 +610,7 @@ namespace Common.Licensing.Models
 
         private void OnServiceUriRequested(string serviceUri)
         {
-            if (serviceUri == "https://api.vendor.example/logout")
+            if (serviceUri == "https://api.seldaza.example/logout")
             {
                 if (IsExportSelected)
                 {
