@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Common.MVVM;
 using Seldaza.ImageLoader.Models;
@@ -32,6 +33,14 @@ namespace Seldaza.ImportImages.ViewModels
         private void Init()
         {
             _model = new ImportImagesModel();
+        }
+
+        /// <summary>
+        /// Imports the files dropped on the view.
+        /// </summary>
+        public Task AddImagesOnDrag(string[] fileNames)
+        {
+            return _model.AddImagesOnDrag(fileNames);
         }
 
 

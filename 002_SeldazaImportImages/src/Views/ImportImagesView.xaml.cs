@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 using Seldaza.ImportImages.ViewModels;
 
@@ -15,6 +16,14 @@ namespace Seldaza.ImportImages.Views
         private void LoadDataContext()
         {
             DataContext = new ImportImagesViewModel();
+        }
+
+        private async void OnDrop(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetData(DataFormats.FileDrop) is string[] fileNames)
+            {
+                await ((ImportImagesViewModel)DataContext).AddImagesOnDrag(fileNames);
+            }
         }
     }
 }

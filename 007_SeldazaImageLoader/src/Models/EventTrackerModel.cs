@@ -31,7 +31,7 @@ namespace Seldaza.ImageLoader.Models
             var status = _licensingModel.GetSubscribeStatus();
             switch (status)
             {
-                case SubscribeStatusEnum.Subscribe:
+                case SubscribeStatusEnum.Active:
                     {
                         _eventTracker.Welcome.TrackLoadImageQuantityUser(totalCount);
                         if (notRawImagesCount > 0)
@@ -50,7 +50,7 @@ namespace Seldaza.ImageLoader.Models
 
                         break;
                     }
-                case SubscribeStatusEnum.Trial:
+                case SubscribeStatusEnum.Trialing:
                 {
                     // Mirrors the Subscribe branch but routes to the Trial events, so a change to
                     // one branch has to be repeated in the other.

@@ -5,8 +5,8 @@ using System.Windows.Media.Imaging;
 using MiplProxy;
 using Seldaza.ImageLogic.DataModels;
 using Seldaza.ImageLogic.Events;
-using Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
-using Seldaza.ImageLogic.Events.CommonEvents.ProgressOperationEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.ProgressOperationEvents;
 using Seldaza.Localization;
 using Seldaza.MessageDialog;
 using Prism.Events;
@@ -355,7 +355,7 @@ namespace Seldaza.ImageLoader.Models
             return image;
         }
 
-        private BitmapSource GetProcessedImage(MiplData mipl, int imageHeight, ColorProfileEnum colorProfile = ColorProfileEnum.sRGB)
+        private BitmapSource GetProcessedImage(MiplData mipl, int imageHeight, ColorProfileEnum colorProfile = ColorProfileEnum.SRGBColor)
         {
             BitmapSource bitmapSource;
             

@@ -1,5 +1,4 @@
 using MiplProxy;
-using Seldaza.Analytics.Models;
 using Seldaza.ImageLoader.Enums;
 using Seldaza.ImageLogic.DataModels;
 using Seldaza.ImageLogic.Enums;
@@ -13,8 +12,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Seldaza.ImageLogic.Events;
-using Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
-using Seldaza.ImageLogic.Events.CommonEvents.ImagesListEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.ImagesListEvents;
 using Common.Licensing.Interfaces;
 using Common.Licensing.Models;
 using Seldaza.ImageLogic.Interfaces;
@@ -74,19 +73,19 @@ namespace Seldaza.ImageLoader.Models
                 return result;
             }
 
-            var newApplicationModeToSet = !anyImages && !firstImage ? ApplicationModesEnum.SingleImageMode : ApplicationModesEnum.ImageGridMode;
+            var newApplicationModeToSet = !anyImages && !firstImage ? ApplicationModesEnum.SingleImage : ApplicationModesEnum.MultiImage;
             if (ApplicationState.Instance.CurrentMode != newApplicationModeToSet)
             {
                 ApplicationState.Instance.CurrentMode = newApplicationModeToSet;
 
-                if (newApplicationModeToSet == ApplicationModesEnum.ImageGridMode)
+                if (newApplicationModeToSet == ApplicationModesEnum.MultiImage)
                 {
-                    _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ImageGridModule);
+                    _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ImageList);
                 }
             }
 
             // The sound plays before loading starts so it is not delayed by the preview loading.
-            _soundWorker.Play(SoundEnum.ImportingImage);//Playing here because it will be appeared with pause when loading images
+            _soundWorker.Play(SoundEnum.Drop);//Playing here because it will be appeared with pause when loading images
             result = await LoadImagesAsync(uniquePathes, loadEvent);
             // Runs after loading because failed files are removed during it; the final count
             // decides import, single-image or unchanged mode.
@@ -256,11 +255,11 @@ namespace Seldaza.ImageLoader.Models
             switch (imagesCount)
             {
                 case 0://Not loaded any image
-                    ApplicationState.Instance.CurrentMode = ApplicationModesEnum.ImportMode;
-                    _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ImportModule);
+                    ApplicationState.Instance.CurrentMode = ApplicationModesEnum.Undefined;
+                    _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ImportImages);
                     break;
                 case 1://Loaded single image
-                    ApplicationState.Instance.CurrentMode = ApplicationModesEnum.SingleImageMode;
+                    ApplicationState.Instance.CurrentMode = ApplicationModesEnum.SingleImage;
                     SelectFirstImage();
                     _eventAggregator.GetEvent<SingleImageLoaded>().Publish();
                     break;
