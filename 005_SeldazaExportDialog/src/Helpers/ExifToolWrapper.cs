@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Seldaza.ExportImages.Exporting.Exporting;
 using Seldaza.ExportDialog.DataModels;
 using Seldaza.ImageLogic.Enums;
 using Seldaza.ImageLogic.Interfaces;

@@ -217,7 +217,10 @@ namespace Seldaza.ExportDialog.Helpers
             var pdfPage = new PdfPage() { Width = parameters.ResultSize.Width, Height = parameters.ResultSize.Height };
             pdf.AddPage(pdfPage);
             XGraphics xGraphics = XGraphics.FromPdfPage(pdf.Pages[0]);
-            var xImage = XImage.FromGdiPlusImage(bitmap);
+            var imageStream = new MemoryStream();
+            bitmap.Save(imageStream, ImageFormat.Png);
+            imageStream.Position = 0;
+            var xImage = XImage.FromStream(imageStream);
             // The image is stretched to fill the whole page starting at the top-left corner.
             xGraphics.DrawImage(xImage, 0, 0, parameters.ResultSize.Width, parameters.ResultSize.Height);
             pdf.Save(parameters.FilePath);
@@ -308,7 +311,7 @@ namespace Seldaza.ExportDialog.Helpers
             // Set exif to image from bitmap
             foreach (var exifPropertyItem in exifPropertyItems)
             {
-                if (!Enum.IsDefined(typeof(MSDNImagePropertyTags), exifPropertyItem.Id))
+                if (!Enum.IsDefined(typeof(ExifImageTagStandardEnum), exifPropertyItem.Id))
                 {
                     continue;
                 }

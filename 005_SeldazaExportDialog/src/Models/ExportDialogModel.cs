@@ -6,12 +6,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using Common.Licensing.Models;
-using Common.MVVM.Commands;
-using Seldaza.ExportImages.Exporting.Exporting;
 using Seldaza.ExportDialog.DataModels;
 using Seldaza.ExportDialog.Helpers;
 using Seldaza.ImageLogic.Enums;
 using Seldaza.ImageLogic.ImageLogics;
+using ImageContainer = Seldaza.ImageLogic.ImageLogics.ImageContainer;
 using Seldaza.ImageLogic.Interfaces;
 using Seldaza.Localization;
 using Seldaza.ExportDialog.DialogContainer;
@@ -22,8 +21,8 @@ using Seldaza.ImageLogic.Events;
 using Seldaza.ExportDialog.ViewModels;
 using System.Drawing;
 using System.Threading;
-using Seldaza.ImageLogic.Events.CommonEvents.ExportEvents;
-using Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.ExportEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
 using Prism.Events;
 
 namespace Seldaza.ExportDialog.Models
@@ -150,7 +149,7 @@ namespace Seldaza.ExportDialog.Models
             // last.
             _cancellationTokenSource = new CancellationTokenSource();
 
-            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.EmptyModule);
+            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.WaitExport);
             NotifyProgress(exportMessage, 0, 1, true);
 
             var selectedImage = ImageContainer.AllImages.InstanceGet.GetSelectedFullImage();
@@ -186,7 +185,7 @@ namespace Seldaza.ExportDialog.Models
                 return;
             }
 
-            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ImageViewerModule);
+            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ImageView);
 
             var dictionaryExportingTypes = new Dictionary<string, int>();
 
@@ -200,9 +199,9 @@ namespace Seldaza.ExportDialog.Models
             dictionaryExportingTypes.Add(ext, 1);
 
             _eventTrackerModel.TrackLoadEvent(
-                operation: ExportTypeEnum.Single, 
-                dictionaryExportingTypes: dictionaryExportingTypes, 
-                countImages: 1);
+                exportTargetEnum: ExportTypeEnum.File, 
+                filesExtentionCountDictionary: dictionaryExportingTypes, 
+                totalCount: 1);
         }
 
         /// <summary>
@@ -240,13 +239,13 @@ namespace Seldaza.ExportDialog.Models
             IEnumerable<IFullImage> list)
         {
             _cancellationTokenSource = new CancellationTokenSource();
-            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.EmptyModule);
+            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.WaitExport);
 
             // When this returns true, raw files are dropped from the list before the limit check,
             // so they never count toward the limit.
             if (_subscribeModel.CanExportNotRawOnly())
             {
-                var imagesExtentions = ImageFileTypes.GetExtensionsWithoutPoint(ImageFileTypeEnum.Raw).ToList();
+                var imagesExtentions = ImageFileTypes.GetExtensionsWithoutPoint(ImageFileTypeEnum.RAW).ToList();
                 list = list.Where(x => !imagesExtentions.Contains(x.GetFileExtention())).ToList();
             }
 
@@ -275,7 +274,7 @@ namespace Seldaza.ExportDialog.Models
                 Directory.CreateDirectory(directory);
             }
 
-            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.EmptyModule);
+            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.WaitExport);
 
             foreach (var image in list)
             {
@@ -300,9 +299,9 @@ namespace Seldaza.ExportDialog.Models
                         case ExistingFileAction.Cancel:
                             // On cancel, navigation returns to the editor or the initial screen
                             // depending on the mode. Files already exported stay on disk.
-                            var navigate = ApplicationState.Instance.CurrentMode == ApplicationModesEnum.Editor
-                                ? NavigateModuleNamesEnum.EditorModule
-                                : NavigateModuleNamesEnum.InitialModule;
+                            var navigate = ApplicationState.Instance.CurrentMode == ApplicationModesEnum.SingleImage
+                                ? NavigateModuleNamesEnum.ImageView
+                                : NavigateModuleNamesEnum.ImportImages;
                             _eventAggregator.GetEvent<NavigateToModule>().Publish(navigate);
                             _eventAggregator.GetEvent<ExportFinished>().Publish();
                             return;
@@ -352,12 +351,12 @@ namespace Seldaza.ExportDialog.Models
             // Tracking and returning to the viewer happen only if the batch was not cancelled.
             if (!_cancellationTokenSource.IsCancellationRequested)
             {
-                _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ImageViewerModule);
+                _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ImageView);
 
                 _eventTrackerModel.TrackLoadEvent(
-                    operation: ExportTypeEnum.Single, 
-                    dictionaryExportingTypes: dictionaryExportingTypes, 
-                    countImages: count);
+                    exportTargetEnum: ExportTypeEnum.File, 
+                    filesExtentionCountDictionary: dictionaryExportingTypes, 
+                    totalCount: count);
             }
         }
 

@@ -3,8 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using Common.Licensing.Models;
-using Common.MVVM.Commands;
-using Seldaza.ExportImages.Exporting.Exporting;
 using Seldaza.ExportDialog.DataModels;
 using Seldaza.ExportDialog.Helpers;
 using Seldaza.ImageLogic.Enums;

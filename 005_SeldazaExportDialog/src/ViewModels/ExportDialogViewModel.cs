@@ -426,7 +426,7 @@ namespace Seldaza.ExportDialog.ViewModels
       }
 
       PathToFile = PathHelper.GetNormalizedFolderPath(PathToFile);
-      if (ExportImageMode == ImageSelectionEnum.SingleImage)
+      if (ExportImageMode == ImageSelectionEnum.Single)
       {
         PathToFile += _exportDialogModel.GetFileName();
       }
@@ -435,7 +435,7 @@ namespace Seldaza.ExportDialog.ViewModels
     private string GetDefaultPath()
     {
       // Folder modes use the exporter's default export folder. Single mode asks the dialog model.
-      if (ExportImageMode != ImageSelectionEnum.SingleImage)
+      if (ExportImageMode != ImageSelectionEnum.Single)
       {
         return Exporter.Instance.GetDefaultExportPath();
       }
@@ -471,21 +471,21 @@ namespace Seldaza.ExportDialog.ViewModels
         case "JPEG":
           _saveVisibilityViewModel.SetJpegFormat();
           // The filter has the SaveFileDialog form "Name|*.a;*.b".
-          _formatFilter = string.Format("JPEG|{0}", GetExtensionsByType(ImageFileTypeEnum.Jpeg));
+          _formatFilter = string.Format("JPEG|{0}", GetExtensionsByType(ImageFileTypeEnum.JPEG));
           break;
         case "JPEG2000":
           // JPEG2000 shares the JPEG layout, so the quality control is shown.
           _saveVisibilityViewModel.SetJpegFormat();
-          _formatFilter = string.Format("JPEG2000|{0}", GetExtensionsByType(ImageFileTypeEnum.Jpeg2000));
+          _formatFilter = string.Format("JPEG2000|{0}", GetExtensionsByType(ImageFileTypeEnum.JPEG2000));
           break;
         case "PNG":
           _saveVisibilityViewModel.SetPngFormat();
-          _formatFilter = string.Format("PNG|{0}", GetExtensionsByType(ImageFileTypeEnum.Png));
+          _formatFilter = string.Format("PNG|{0}", GetExtensionsByType(ImageFileTypeEnum.PNG));
           break;
         case "Photoshop":
           // Photoshop and PDF use the PNG layout, which hides quality, compression and resolution.
           _saveVisibilityViewModel.SetPngFormat();
-          _formatFilter = string.Format("Photoshop|{0}", GetExtensionsByType(ImageFileTypeEnum.Photoshop));
+          _formatFilter = string.Format("Photoshop|{0}", GetExtensionsByType(ImageFileTypeEnum.PSD));
           break;
         case "PDF":
           _saveVisibilityViewModel.SetPngFormat();
@@ -493,7 +493,7 @@ namespace Seldaza.ExportDialog.ViewModels
           break;
         case "TIFF":
           _saveVisibilityViewModel.SetTiffFormat();
-          _formatFilter = string.Format("TIFF|{0}", GetExtensionsByType(ImageFileTypeEnum.Tiff));
+          _formatFilter = string.Format("TIFF|{0}", GetExtensionsByType(ImageFileTypeEnum.TIFF));
           break;
       }
 
@@ -525,7 +525,7 @@ namespace Seldaza.ExportDialog.ViewModels
     private void SelectFolderCommandExecute()
     {
       // Single mode picks a file. The other modes pick a folder.
-      if (ExportImageMode == ImageSelectionEnum.SingleImage)
+      if (ExportImageMode == ImageSelectionEnum.Single)
       {
         SelectFileName();
         return;
@@ -593,13 +593,13 @@ namespace Seldaza.ExportDialog.ViewModels
 
       switch (ExportImageMode)
       {
-        case ImageSelectionEnum.AllImages:
+        case ImageSelectionEnum.All:
           ExportImages();
           break;
-        case ImageSelectionEnum.CheckedImages:
+        case ImageSelectionEnum.Checked:
           ExportCheckedImages();
           break;
-        case ImageSelectionEnum.SingleImage:
+        case ImageSelectionEnum.Single:
           ExportSingleImage();
           break;
       }
@@ -661,7 +661,7 @@ namespace Seldaza.ExportDialog.ViewModels
       var cancelText = _localizator.GetStringByKey("cancel");
       var yesText = _localizator.GetStringByKey("overwrite");
 
-      return MessageDialogBox.Show(message, titlw, MessageBoxButton.YesNo, yesText: yesText, noText: cancelText, colorize: true) == MessageBoxResult.Yes;
+      return MessageDialogBox.Show(message, titlw, MessageBoxButton.YesNo, yesButtonText: yesText, noButtonText: cancelText, isSoundEnabled: true) == MessageBoxResult.Yes;
     }
 
     /// <summary>
@@ -675,7 +675,7 @@ namespace Seldaza.ExportDialog.ViewModels
       var renameText = _localizator.GetStringByKey("rename");
       var yesText = _localizator.GetStringByKey("overwrite");
 
-      var messageBoxResult = MessageDialogBox.Show(message, titlw, MessageBoxButton.YesNoCancel, yesText: yesText, noText: renameText, colorize: true);
+      var messageBoxResult = MessageDialogBox.Show(message, titlw, MessageBoxButton.YesNoCancel, yesButtonText: yesText, noButtonText: renameText, isSoundEnabled: true);
 
       if (messageBoxResult == MessageBoxResult.Yes)
       {
@@ -695,7 +695,7 @@ namespace Seldaza.ExportDialog.ViewModels
       // Only a folder is stored. In single mode GetDirectoryName drops the file name, so
       // "C:\Out\photo" gives "C:\Out". Folder paths are normalized first, because GetDirectoryName
       // on a path without a trailing separator drops its last segment.
-      var pathToFile = ExportImageMode == ImageSelectionEnum.SingleImage
+      var pathToFile = ExportImageMode == ImageSelectionEnum.Single
                          ? PathToFile
                          : PathHelper.GetNormalizedFolderPath(PathToFile);
 

@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Input;
 using Seldaza.ExportDialog.ViewModels;
 
 namespace Seldaza.ExportDialog.Views
@@ -27,6 +28,11 @@ namespace Seldaza.ExportDialog.Views
     private void LoadDataContext()
     {
       DataContext = new ExportDialogViewModel();
+    }
+
+    private void OnResolutionPreviewTextInput(object sender, TextCompositionEventArgs e)
+    {
+      ((ExportDialogViewModel)DataContext).PreviewTextInputCommand.Execute(e);
     }
 
     #endregion

@@ -19,7 +19,7 @@ namespace Seldaza.ExportImages.Converters
 
             switch (type)
             {
-                case ExportTypeEnum.Files:
+                case ExportTypeEnum.File:
                     return "EXPORT";
 
                 case ExportTypeEnum.Facebook:

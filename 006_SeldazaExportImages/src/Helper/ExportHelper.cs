@@ -45,16 +45,16 @@ namespace Seldaza.ExportImages.Helper
         /// </summary>
         public ExportTypeEnum CheckExportType(ExportTypeEnum exportType)
         {
-            if ((exportType == ExportTypeEnum.FaceBook || exportType == ExportTypeEnum.Twitter || exportType == ExportTypeEnum.Dropbox)
+            if ((exportType == ExportTypeEnum.Facebook || exportType == ExportTypeEnum.Twitter || exportType == ExportTypeEnum.Dropbox)
              && !IsInternetConnected())
             {
                 string message = _localizator.GetStringByKey("offline_export_error_message");
                 string caption = _localizator.GetStringByKey("offline_export_error_caption");
 
                 MessageBoxResult result = MessageDialogBox.Show(message, caption, MessageBoxButton.YesNoCancel,
-                                                                cancelBtnTitle: _localizator.GetStringByKey("cancel"),
-                                                                okBtnTitle: _localizator.GetStringByKey("retry"),
-                                                                otherBtnTitle: _localizator.GetStringByKey("save_to_disk"));
+                                                                cancelButtonText: _localizator.GetStringByKey("cancel"),
+                                                                noButtonText: _localizator.GetStringByKey("retry"),
+                                                                yesButtonText: _localizator.GetStringByKey("save_to_disk"));
                 // The No button carries the retry title. Each retry rechecks the network, keeps
                 // the original type once connected, and otherwise asks again.
                 while (result == MessageBoxResult.No)
@@ -65,9 +65,9 @@ namespace Seldaza.ExportImages.Helper
                     }
 
                     result = MessageDialogBox.Show(message, caption, MessageBoxButton.YesNoCancel,
-                                                   cancelBtnTitle: _localizator.GetStringByKey("cancel"),
-                                                   okBtnTitle: _localizator.GetStringByKey("retry"),
-                                                   otherBtnTitle: _localizator.GetStringByKey("save_to_disk"));
+                                                   cancelButtonText: _localizator.GetStringByKey("cancel"),
+                                                   noButtonText: _localizator.GetStringByKey("retry"),
+                                                   yesButtonText: _localizator.GetStringByKey("save_to_disk"));
                 }
 
                 if (result == MessageBoxResult.Cancel)
@@ -77,7 +77,7 @@ namespace Seldaza.ExportImages.Helper
 
                 // Any other result, including Yes from the save-to-disk button, falls back to
                 // saving on disk.
-                return ExportTypeEnum.SaveOnDisk;
+                return ExportTypeEnum.File;
             }
 
             return exportType;

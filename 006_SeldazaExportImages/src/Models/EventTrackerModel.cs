@@ -25,7 +25,7 @@ namespace Seldaza.ExportImages.Models
 
             switch (_licensingModel.GetSubscribeStatus())
             {
-                case SubscribeStatusEnum.Subscribed:
+                case SubscribeStatusEnum.Active:
                     await _eventTracker.ImageEdit.TrackExportWhereUser(exportTarget, totalCount);
                     await _eventTracker.ImageEdit.TrackExportQuantityUser(totalCount);
 
@@ -37,7 +37,7 @@ namespace Seldaza.ExportImages.Models
                         }
                     }
                     break;
-                case SubscribeStatusEnum.Trial:
+                case SubscribeStatusEnum.Trialing:
                     await _eventTracker.ImageEdit.TrackExportWhereTrial(exportTarget, totalCount);
                     await _eventTracker.ImageEdit.TrackExportQuantityTrial(totalCount);
 
@@ -62,7 +62,7 @@ namespace Seldaza.ExportImages.Models
                     return "facebook";
                 case ExportTypeEnum.Twitter:
                     return "twitter";
-                case ExportTypeEnum.Local:
+                case ExportTypeEnum.File:
                     return "disk";
                 default:
                     return "none";

@@ -45,13 +45,13 @@ namespace Seldaza.ExportImages.Models
         {
             Seldaza.ImageLogic.Enums.NavigateModuleNamesEnum navigateModule;
 
-            if (Seldaza.ImageLogic.ImageLogics.ApplicationState.Instance.CurrentMode == ApplicationModesEnum.Basic)
+            if (Seldaza.ImageLogic.ImageLogics.ApplicationState.Instance.CurrentMode == ApplicationModesEnum.MultiImage)
             {
-                navigateModule = NavigateModuleNamesEnum.Step2Basic;
+                navigateModule = NavigateModuleNamesEnum.ImageList;
             }
             else
             {
-                navigateModule = NavigateModuleNamesEnum.Step3Advanced;
+                navigateModule = NavigateModuleNamesEnum.ImageView;
             }
 
             _eventAggregator.GetEvent<Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents.NavigateToModule>()

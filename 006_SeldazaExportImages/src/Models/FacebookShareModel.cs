@@ -2,7 +2,7 @@ using System;
 using Facebook;
 using Seldaza.ExportImages.Helper;
 using Seldaza.ImageLogic.Common;
-using Seldaza.ImageLogic.Events.CommonEvents.ExportEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.ExportEvents;
 using Seldaza.Localization;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +12,7 @@ using System.Windows.Media.Imaging;
 using Common.Licensing.Interfaces;
 using Common.Licensing.Models;
 using Seldaza.ImageLogic.Enums;
-using Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
 using System.IO;
 using Seldaza.ImageLogic.Interfaces;
 using Prism.Events;
@@ -56,7 +56,7 @@ namespace Seldaza.ExportImages.Models
 
             try
             {
-                _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ShareView);
+                _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.PrepareSharing);
                 _eventAggregator.GetEvent<ExportStarted>().Publish();
 
                 if (images == null || !images.Any())
@@ -266,7 +266,7 @@ namespace Seldaza.ExportImages.Models
 
         private void SwitchToLastView()
         {
-            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.LastView);
+            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.SharingComplete);
         }
 
         private string SharePhoto(string accessToken, string message, string fileName, BitmapSource image)

@@ -6,7 +6,7 @@ using Seldaza.ImageLoader.Models;
 using Seldaza.ImageLogic.Enums;
 using Seldaza.ImageLogic.Events;
 using Seldaza.ImageLogic.Events.CommonEvents;
-using Seldaza.ImageLogic.Events.CommonEvents.ProgressOperationEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.ProgressOperationEvents;
 using Seldaza.ImageLogic.ImageLogics;
 using Seldaza.ImageLogic.ImageLogics.ImageContainer;
 using Prism.Events;

@@ -2,8 +2,8 @@ using Common.Licensing.Interfaces;
 using Seldaza.ExportImages.Helper;
 using Seldaza.ImageLogic.Common;
 using Seldaza.ImageLogic.Enums;
-using Seldaza.ImageLogic.Events.CommonEvents.ExportEvents;
-using Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.ExportEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
 using Seldaza.ImageLogic.Interfaces;
 using Seldaza.Localization;
 using Prism.Events;
@@ -16,7 +16,6 @@ using System.Threading.Tasks;
 using System.Windows.Media.Imaging;
 using Tweetinvi;
 using Tweetinvi.Models;
-using Tweetinvi.Parameters;
 
 namespace Seldaza.ExportImages.Models
 {
@@ -69,7 +68,7 @@ namespace Seldaza.ExportImages.Models
             {
                 // Navigation and ExportStarted are published before the empty check, so even an
                 // empty run ends through Close with ExportFinished.
-                _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.SharingProgress);
+                _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.PrepareSharing);
                 _eventAggregator.GetEvent<ExportStarted>().Publish();
 
                 if (images == null || !images.Any())

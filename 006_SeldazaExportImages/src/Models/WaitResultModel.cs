@@ -1,8 +1,8 @@
 using Common.Licensing.Interfaces;
 using Seldaza.ImageLogic.Enums;
-using Seldaza.ImageLogic.Events.CommonEvents.ExportEvents;
-using Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
-using Seldaza.ImageLogic.Events.CommonEvents.ProgressOperationEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.ExportEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
+using static Seldaza.ImageLogic.Events.CommonEvents.ProgressOperationEvents;
 using Seldaza.ImageLogic.ImageLogics;
 using Seldaza.ImageLogic.ProgresStausCollection;
 using Seldaza.Localization;
@@ -142,21 +142,21 @@ namespace Seldaza.ExportImages.Models
             // Any navigation other than ProgressOperation clears the count, so a later completion
             // never reports a stale number. ProgressOperation keeps it because its text depends on
             // it.
-            if (module != NavigateModuleNamesEnum.ProgressOperation)
+            if (module != NavigateModuleNamesEnum.WaitExport)
             {
                 _totalCount = 0;
             }
 
             switch (module)
             {
-                case NavigateModuleNamesEnum.ProgressOperation:
+                case NavigateModuleNamesEnum.WaitExport:
                     // A count above 1 picks the plural text; 0 or 1 gives the singular.
                     _operationText = _totalCount > 1 ? _localizator.GetStringByKey("exporting_works_of_art") : _localizator.GetStringByKey("exporting_a_masterpiece");
                     _isCancelEnabled = true;
                     _isOpenExplorerEnabled = true;
                     RaiseStateChanged();
                     break;
-                case NavigateModuleNamesEnum.SharingProgress:
+                case NavigateModuleNamesEnum.PrepareSharing:
                     _operationText = _localizator.GetStringByKey("preparing_to_share_uppercase");
                     _isCancelEnabled = true;
                     _isOpenExplorerEnabled = false;
