@@ -7,7 +7,7 @@ namespace Seldaza.Update.Models
     using System.Windows;
     using Prism.Events;
     using Seldaza.ImageLogic.Events;
-    using Seldaza.ImageLogic.Events.CommonEvents.UpdateEvents;
+    using static Seldaza.ImageLogic.Events.CommonEvents.UpdateEvents;
     using Seldaza.Update.Helpers;
     using Seldaza.Update.Models.Interfaces;
 

@@ -4,7 +4,7 @@ namespace Seldaza.Update.Models
 
     using Prism.Events;
     using Seldaza.ImageLogic.Events;
-    using Seldaza.ImageLogic.Events.CommonEvents.UpdateEvents;
+    using static Seldaza.ImageLogic.Events.CommonEvents.UpdateEvents;
     using Seldaza.Update.Helpers;
     using Seldaza.Update.Models.Interfaces;
 

@@ -1,0 +1,7 @@
+namespace Seldaza.Update.Models.Interfaces
+{
+    public interface ICheckUpdateModel
+    {
+        void FinishUpdating();
+    }
+}

@@ -1,0 +1,13 @@
+namespace Seldaza.Update.Models.Interfaces
+{
+    public interface IUpdateDescriptionModel
+    {
+        string GetUpdateDecription();
+
+        string GetUpdateVersion();
+
+        void InstallUpdate();
+
+        void RemindLater();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Seldaza.Update.Models.Interfaces
+{
+    public interface IUpdatedModel
+    {
+        string GetApplicationVersion();
+
+        void FinishUpdating();
+    }
+}

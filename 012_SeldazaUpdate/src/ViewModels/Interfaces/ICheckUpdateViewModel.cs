@@ -1,0 +1,13 @@
+namespace Seldaza.Update.ViewModels.Interfaces
+{
+    #region Using Directives
+
+    using Prism.Commands;
+
+    #endregion
+
+    public interface ICheckUpdateViewModel
+    {
+        DelegateCommand CancelCommand { get; }
+    }
+}

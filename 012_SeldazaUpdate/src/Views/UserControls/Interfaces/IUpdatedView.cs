@@ -1,0 +1,6 @@
+namespace Seldaza.Update.Views.UserControls.Interfaces
+{
+    public interface IUpdatedView
+    {
+    }
+}
