@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using CefSharp.Structs;
 
 namespace CefSharp
@@ -125,6 +126,40 @@ namespace CefSharp
         public static string GetMimeType(string extension)
         {
             return MimeTypes.TryGetValue(extension ?? string.Empty, out var mimeType) ? mimeType : "application/octet-stream";
+        }
+    }
+}
+
+namespace CefSharp
+{
+    public class CefCustomScheme
+    {
+        public string SchemeName { get; set; }
+
+        public ISchemeHandlerFactory SchemeHandlerFactory { get; set; }
+    }
+
+    public class CefSettings
+    {
+        internal List<CefCustomScheme> Schemes { get; } = new List<CefCustomScheme>();
+
+        public void RegisterScheme(CefCustomScheme scheme)
+        {
+            Schemes.Add(scheme);
+        }
+    }
+
+    /// <summary>
+    /// The engine: it keeps the schemes it was started with.
+    /// </summary>
+    public static class Cef
+    {
+        internal static IReadOnlyList<CefCustomScheme> Schemes { get; private set; } = new CefCustomScheme[0];
+
+        public static bool Initialize(CefSettings settings)
+        {
+            Schemes = settings.Schemes.ToArray();
+            return true;
         }
     }
 }

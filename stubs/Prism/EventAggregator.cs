@@ -58,7 +58,7 @@ namespace Prism.Events
             foreach (var subscriber in subscribers)
             {
                 var action = subscriber.Value;
-                if (subscriber.Key == ThreadOption.UIThread && UIContext != null && SynchronizationContext.Current != UIContext)
+                if (subscriber.Key == ThreadOption.UIThread && UIContext != null)
                     UIContext.Post(_ => action(payload), null);
                 else
                     action(payload);
