@@ -5,7 +5,7 @@ using System.Threading;
 using CefSharp;
 using Seldaza.ImageLogic.Events;
 using Seldaza.WebView.Helpers;
-using Seldaza.WebView.Interfaces;
+using Common.Licensing.DataModels;
 using Seldaza.WebView.ViewModels;
 using Xunit;
 using static Seldaza.ImageLogic.Events.CommonEvents.WebEvents;
@@ -14,17 +14,6 @@ namespace Seldaza.Tests.WebView
 {
     public class WebViewTests
     {
-        private class Settings : IWebBrowserSettings
-        {
-            public string Title { get; set; }
-            public string IconFile { get; set; }
-            public string BrowserUri { get; set; }
-            public List<string> JavaScriptList { get; set; }
-            public ICefJsObjectContainer CefJsObjectContainer { get; set; }
-            public List<string> UriListToNotifyOnRequest { get; set; }
-            public List<string> UriListToNotifyOnResponse { get; set; }
-        }
-
         private class Request : IRequest
         {
             public string Url { get; set; }
@@ -46,11 +35,9 @@ namespace Seldaza.Tests.WebView
 
         private static IRequestHandler CreateRequestHandler()
         {
-            var settings = new Settings
-            {
-                UriListToNotifyOnRequest = new List<string> { "https://api.seldaza.example/quit" },
-                UriListToNotifyOnResponse = new List<string> { "https://api.seldaza.example/user" }
-            };
+            var settings = new WebBrowserSettings(
+                uriListToNotifyOnRequest: new List<string> { "https://api.seldaza.example/quit" },
+                uriListToNotifyOnResponse: new List<string> { "https://api.seldaza.example/user" });
             return new WebViewModel(settings).GetRequestHandler();
         }
 
