@@ -69,9 +69,13 @@ namespace Mipl
                 return NativeReadResult.UnsupportedType;
             try
             {
-                // The bitmap is copied from the bytes so the file is not kept open.
-                using (var stream = new MemoryStream(File.ReadAllBytes(path)))
-                    image = new NativeImage(new Bitmap(stream));
+                // Read from the bytes so the file is not kept open; GDI+ reads the stream for the
+                // bitmap's whole life, so it stays with it. The size is read here, as some
+                // decoders only fail then.
+                var bitmap = new Bitmap(new MemoryStream(File.ReadAllBytes(path)));
+                if (bitmap.Width <= 0 || bitmap.Height <= 0)
+                    return NativeReadResult.ReadFailed;
+                image = new NativeImage(bitmap);
                 return NativeReadResult.Succeeded;
             }
             catch (ArgumentException)
