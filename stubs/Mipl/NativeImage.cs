@@ -106,16 +106,14 @@ namespace Mipl
     }
 
     /// <summary>
-    /// Processing of one image layer: keeps the effect parameters it is given and the height it
-    /// last processed at; no effect changes the pixels.
+    /// Processing of one image layer: keeps the effect parameters it is given; no effect changes
+    /// the pixels.
     /// </summary>
     public sealed class NativeProcessor : IDisposable
     {
         private readonly Dictionary<string, Dictionary<string, float>> _effects = new Dictionary<string, Dictionary<string, float>>();
 
         public NativeImage Image { get; private set; }
-
-        public int ProcessedHeight { get; private set; }
 
         public void SetImageLayer(NativeImage image)
         {
@@ -128,17 +126,13 @@ namespace Mipl
         }
 
         /// <summary>
-        /// Processes at the given height, the image's own height when it is 0; returns false when
-        /// it was stopped before the start.
+        /// Processes at the given height; returns false when it was stopped before the start.
         /// </summary>
         public bool Process(int height, Func<bool> isStopped)
         {
             if (Image == null)
                 throw new InvalidOperationException("The processor has no image layer.");
-            if (isStopped())
-                return false;
-            ProcessedHeight = height > 0 ? height : Image.Height;
-            return true;
+            return !isStopped();
         }
 
         public void Dispose()
