@@ -39,6 +39,7 @@ namespace Seldaza
             _eventAggregator.GetEvent<NavigateToModule>().Subscribe(OnNavigateToModule, ThreadOption.UIThread);
             _eventAggregator.GetEvent<SingleImageLoaded>().Subscribe(() => content.Content = _imagesView, ThreadOption.UIThread);
             _eventAggregator.GetEvent<CloseMainWindow>().Subscribe(OnCloseMainWindow, ThreadOption.UIThread);
+            _eventAggregator.GetEvent<HideMainContent>().Subscribe(OnHideMainContent, ThreadOption.UIThread);
         }
 
         private void OnNavigateToModule(NavigateModuleNamesEnum module)
@@ -61,6 +62,15 @@ namespace Seldaza
                     content.Content = _exportCompleteView;
                     break;
             }
+        }
+
+        /// <summary>
+        /// A cancelled export or share leaves the wait view for the images.
+        /// </summary>
+        private void OnHideMainContent()
+        {
+            if (content.Content == _waitResultView)
+                content.Content = _imagesView;
         }
 
         private void OnCloseMainWindow(CloseWindowEnum closeWindow)
@@ -91,15 +101,44 @@ namespace Seldaza
             }
         }
 
-        private void OnExportSingle(object sender, RoutedEventArgs e) => ExportSettingDialog.ShowDialog(ImageSelectionEnum.Single);
+        private void OnExportSingle(object sender, RoutedEventArgs e)
+        {
+            var selectedImage = AllImages.InstanceGet.GetSelectedFullImage();
+            if (selectedImage == null || LicensingModel.Instance.CanUserExportImages(new[] { selectedImage.GetFileExtention() }))
+                ExportSettingDialog.ShowDialog(ImageSelectionEnum.Single);
+        }
 
-        private void OnExportChecked(object sender, RoutedEventArgs e) => ExportSettingDialog.ShowDialog(ImageSelectionEnum.Checked);
+        private void OnExportChecked(object sender, RoutedEventArgs e)
+        {
+            if (LicensingModel.Instance.CanUserExportImages(AllImages.InstanceGet.GetCheckedImagesExtentions(), AllImages.InstanceGet.GetCheckedImagesCount()))
+                ExportSettingDialog.ShowDialog(ImageSelectionEnum.Checked);
+        }
 
-        private void OnExportAll(object sender, RoutedEventArgs e) => ExportSettingDialog.ShowDialog(ImageSelectionEnum.All);
+        private void OnExportAll(object sender, RoutedEventArgs e)
+        {
+            if (CanUserExportAllImages())
+                ExportSettingDialog.ShowDialog(ImageSelectionEnum.All);
+        }
 
-        private void OnShareFacebook(object sender, RoutedEventArgs e) => _eventAggregator.GetEvent<ShareFacebookEvent>().Publish(true);
+        private void OnShareFacebook(object sender, RoutedEventArgs e)
+        {
+            if (CanUserExportAllImages())
+                _eventAggregator.GetEvent<ShareFacebookEvent>().Publish(true);
+        }
 
-        private void OnShareTwitter(object sender, RoutedEventArgs e) => _eventAggregator.GetEvent<ShareTwitterEvent>().Publish(true);
+        private void OnShareTwitter(object sender, RoutedEventArgs e)
+        {
+            if (CanUserExportAllImages())
+                _eventAggregator.GetEvent<ShareTwitterEvent>().Publish(true);
+        }
+
+        /// <summary>
+        /// The plan's limits for all images of the session: sharing takes them all.
+        /// </summary>
+        private bool CanUserExportAllImages()
+        {
+            return LicensingModel.Instance.CanUserExportImages(AllImages.InstanceGet.GetAllImagesExtentions(), AllImages.InstanceGet.GetImagesCount());
+        }
 
         private void OnCheckForUpdates(object sender, RoutedEventArgs e) => UpdateDialog.Show(false);
 

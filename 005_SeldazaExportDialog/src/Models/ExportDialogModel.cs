@@ -185,7 +185,7 @@ namespace Seldaza.ExportDialog.Models
                 return;
             }
 
-            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ImageView);
+            _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ExportComplete);
 
             var dictionaryExportingTypes = new Dictionary<string, int>();
 
@@ -348,10 +348,10 @@ namespace Seldaza.ExportDialog.Models
                 }
             }
 
-            // Tracking and returning to the viewer happen only if the batch was not cancelled.
+            // Tracking and the completion screen happen only if the batch was not cancelled.
             if (!_cancellationTokenSource.IsCancellationRequested)
             {
-                _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ImageView);
+                _eventAggregator.GetEvent<NavigateToModule>().Publish(NavigateModuleNamesEnum.ExportComplete);
 
                 _eventTrackerModel.TrackLoadEvent(
                     exportTargetEnum: ExportTypeEnum.File, 
