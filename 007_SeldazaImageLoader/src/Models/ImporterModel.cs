@@ -102,7 +102,7 @@ namespace Seldaza.ImageLoader.Models
         private void Init()
         {
             _processor = new LoaderModel();
-            _eventAggregator.GetEvent<SessionCleared>().Subscribe(OnSessionCleared, Prism.Events.ThreadOption.UIThread, false);
+            _eventAggregator.GetEvent<SessionCleared>().Subscribe(OnSessionCleared, Prism.Events.ThreadOption.PublisherThread, false);
         }
         /// <summary>
         /// Returns true with no licence model. Otherwise it trims uniquePaths to the room left
@@ -268,8 +268,8 @@ namespace Seldaza.ImageLoader.Models
         #endregion
 
         /// <summary>
-        /// Raised on the UI thread; it only sets a flag that the running load loop reads after its
-        /// next preview.
+        /// Raised on the publisher's thread, inside the clear, so only a clear during a load stops
+        /// it; it only sets a flag that the running load loop reads after its next preview.
         /// </summary>
         private void OnSessionCleared()
         {
