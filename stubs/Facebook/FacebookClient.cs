@@ -110,7 +110,7 @@ namespace Facebook
             }
 
             Directory.CreateDirectory(PostsFolder);
-            var id = DateTime.UtcNow.Ticks.ToString();
+            var id = Guid.NewGuid().ToString("N");
             File.WriteAllBytes(Path.Combine(PostsFolder, id + "_" + file.FileName), file.GetValue());
             File.WriteAllText(Path.Combine(PostsFolder, id + ".txt"), parameters["caption"] as string ?? string.Empty);
 

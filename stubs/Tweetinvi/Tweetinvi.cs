@@ -132,7 +132,7 @@ namespace Tweetinvi
             }
 
             Directory.CreateDirectory(TweetsFolder);
-            var id = DateTime.UtcNow.Ticks.ToString();
+            var id = Guid.NewGuid().ToString("N");
             File.WriteAllBytes(Path.Combine(TweetsFolder, id + ".jpg"), image);
             File.WriteAllText(Path.Combine(TweetsFolder, id + ".txt"), text);
             return id;

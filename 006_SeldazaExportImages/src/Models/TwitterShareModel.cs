@@ -251,6 +251,11 @@ namespace Seldaza.ExportImages.Models
             return null;
         }
 
+        public int GetExportedImagesCount()
+        {
+            return _fileNamesAndImages.Count;
+        }
+
         public void SherePhotoCollection(string message)
         {
             // Set before posting, so Close and tracking treat the run as shared even if a post

@@ -7,7 +7,6 @@ namespace Seldaza.ExportImages.ViewModels
     {
         private readonly FacebookShareModel _model;
         private string _accessToken;
-        private int _photosCount;
 
         public FacebookShareViewModel()
         {
@@ -15,22 +14,8 @@ namespace Seldaza.ExportImages.ViewModels
             {
                 ShowErrorMessage = OnShowErrorMessage,
                 CloseSharingWindow = () => CloseRequested?.Invoke(),
-                SharingPreviewReady = preview =>
-                {
-                    PhotosCount = _model.GetExportedImagesCount();
-                    OnSharingPreviewReady(preview);
-                }
+                SharingPreviewReady = preview => OnSharingPreviewReady(preview, _model.GetExportedImagesCount())
             };
-        }
-
-        public int PhotosCount
-        {
-            get { return _photosCount; }
-            set
-            {
-                _photosCount = value;
-                RaisePropertyChanged(() => PhotosCount);
-            }
         }
 
         public override void Start()

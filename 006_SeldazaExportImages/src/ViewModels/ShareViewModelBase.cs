@@ -17,6 +17,7 @@ namespace Seldaza.ExportImages.ViewModels
         private bool _isSignedIn;
         private BitmapSource _preview;
         private bool _isPreviewReady;
+        private int _photosCount;
         private string _message;
         private DelegateCommand _shareCommand;
         private DelegateCommand _logOutCommand;
@@ -89,6 +90,16 @@ namespace Seldaza.ExportImages.ViewModels
             }
         }
 
+        public int PhotosCount
+        {
+            get { return _photosCount; }
+            set
+            {
+                _photosCount = value;
+                RaisePropertyChanged(() => PhotosCount);
+            }
+        }
+
         public string Message
         {
             get { return _message; }
@@ -120,8 +131,8 @@ namespace Seldaza.ExportImages.ViewModels
         protected abstract Uri GetLogOutUri();
 
         /// <summary>
-        /// A user name means the sign-in worked, and the photos are prepared; without one the
-        /// login page stays.
+        /// A user name means the sign-in worked, and the photos are prepared unless a preview
+        /// already waits; without one the login page stays.
         /// </summary>
         protected async void OnSignedIn(string userName, Func<System.Threading.Tasks.Task> prepareSharing)
         {
@@ -132,11 +143,15 @@ namespace Seldaza.ExportImages.ViewModels
 
             UserName = userName;
             IsSignedIn = true;
-            await prepareSharing();
+            if (!IsPreviewReady)
+            {
+                await prepareSharing();
+            }
         }
 
-        protected void OnSharingPreviewReady(BitmapSource preview)
+        protected void OnSharingPreviewReady(BitmapSource preview, int photosCount)
         {
+            PhotosCount = photosCount;
             Preview = preview;
             IsPreviewReady = true;
             WaitForShare?.Invoke();

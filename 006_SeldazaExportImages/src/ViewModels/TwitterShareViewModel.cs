@@ -13,7 +13,7 @@ namespace Seldaza.ExportImages.ViewModels
             {
                 ShowErrorMessage = OnShowErrorMessage,
                 CloseSharingWindow = () => CloseRequested?.Invoke(),
-                SharingPreviewReady = OnSharingPreviewReady
+                SharingPreviewReady = preview => OnSharingPreviewReady(preview, _model.GetExportedImagesCount())
             };
         }
 

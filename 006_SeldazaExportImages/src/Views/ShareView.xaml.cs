@@ -28,6 +28,11 @@ namespace Seldaza.ExportImages.Views
             };
             _viewModel.WaitForShare = () =>
             {
+                if (_isClosed)
+                {
+                    return;
+                }
+
                 _shareFrame = new DispatcherFrame();
                 Dispatcher.PushFrame(_shareFrame);
             };
