@@ -6,6 +6,7 @@ namespace Seldaza.Update.Helpers
     using System.IO;
     using System.Net;
     using System.Net.Http;
+    using System.Threading;
     using System.Threading.Tasks;
     using Prism.Events;
     using Seldaza.ImageLogic.Events;
@@ -37,6 +38,7 @@ namespace Seldaza.Update.Helpers
 
         private readonly IEventAggregator _eventAggregator;
         private readonly Uri _serverAddress;
+        private CancellationTokenSource _downloadCancellation;
 
         #endregion
 
@@ -47,6 +49,9 @@ namespace Seldaza.Update.Helpers
             _eventAggregator = EventContainer.EventInstance.EventAggregator;
             var serverAddress = Environment.GetEnvironmentVariable(ServerAddressSetting);
             _serverAddress = new Uri(string.IsNullOrEmpty(serverAddress) ? DefaultServerAddress : serverAddress.TrimEnd('/') + "/");
+
+            // Heard inside the publish, so a cancel stops the running download at once.
+            _eventAggregator.GetEvent<UpdateFinished>().Subscribe(() => _downloadCancellation?.Cancel());
         }
 
         #endregion
@@ -63,30 +68,44 @@ namespace Seldaza.Update.Helpers
             return GetText("description.txt");
         }
 
+        /// <summary>
+        /// Stops when the update is finished before the download is; a stopped download leaves no
+        /// file and is not reported as loaded.
+        /// </summary>
         public async Task DownloadApplicationAsync()
         {
             var downloadPath = GetDownloadPath();
             Directory.CreateDirectory(Path.GetDirectoryName(downloadPath));
+            var token = (_downloadCancellation = new CancellationTokenSource()).Token;
 
-            using (var client = new HttpClient())
-            using (var response = await client.GetAsync(new Uri(_serverAddress, InstallerFileName), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false))
+            try
             {
-                response.EnsureSuccessStatusCode();
-                _eventAggregator.GetEvent<LoadingStarted>().Publish(response.Content.Headers.ContentLength ?? 0);
-
-                using (var input = await response.Content.ReadAsStreamAsync().ConfigureAwait(false))
-                using (var output = File.Create(downloadPath))
+                using (var client = new HttpClient())
+                using (var response = await client.GetAsync(new Uri(_serverAddress, InstallerFileName), HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false))
                 {
-                    var buffer = new byte[BufferSize];
-                    long loaded = 0;
-                    int read;
-                    while ((read = await input.ReadAsync(buffer, 0, buffer.Length).ConfigureAwait(false)) > 0)
+                    response.EnsureSuccessStatusCode();
+                    _eventAggregator.GetEvent<LoadingStarted>().Publish(response.Content.Headers.ContentLength ?? 0);
+
+                    using (var input = await response.Content.ReadAsStreamAsync().ConfigureAwait(false))
+                    using (var output = File.Create(downloadPath))
                     {
-                        await output.WriteAsync(buffer, 0, read).ConfigureAwait(false);
-                        loaded += read;
-                        _eventAggregator.GetEvent<LoadingProgressChanged>().Publish(loaded);
+                        var buffer = new byte[BufferSize];
+                        long loaded = 0;
+                        int read;
+                        while ((read = await input.ReadAsync(buffer, 0, buffer.Length, token).ConfigureAwait(false)) > 0)
+                        {
+                            await output.WriteAsync(buffer, 0, read, token).ConfigureAwait(false);
+                            loaded += read;
+                            _eventAggregator.GetEvent<LoadingProgressChanged>().Publish(loaded);
+                            token.ThrowIfCancellationRequested();
+                        }
                     }
                 }
+            }
+            catch (OperationCanceledException)
+            {
+                File.Delete(downloadPath);
+                return;
             }
 
             _eventAggregator.GetEvent<LoadingFinished>().Publish();

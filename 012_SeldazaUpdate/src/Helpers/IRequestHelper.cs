@@ -17,7 +17,7 @@ namespace Seldaza.Update.Helpers
 
         /// <summary>
         /// Downloads the newest installer, publishing LoadingStarted, LoadingProgressChanged and
-        /// LoadingFinished.
+        /// LoadingFinished; UpdateFinished stops it.
         /// </summary>
         Task DownloadApplicationAsync();
 

@@ -41,8 +41,16 @@ namespace Seldaza.Update.Views
 
         private void OnUpdateFinished(object sender, EventArgs e)
         {
+            if (_isClosed == false)
+            {
+                _isClosed = true;
+                Close();
+            }
+        }
+
+        private void OnClosed(object sender, EventArgs e)
+        {
             _isClosed = true;
-            Close();
         }
 
         private void OnDescriptionShowed(object sender, EventArgs e)

@@ -78,5 +78,35 @@ namespace Seldaza.Tests.Update
                 Assert.Equal(installer, File.ReadAllBytes(new HttpRequestHelper().GetDownloadPath()));
             }
         }
+
+        [Fact]
+        public void UpdateFinished_DuringDownload_StopsIt_AndLeavesNoInstaller()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            File.WriteAllBytes(Path.Combine(folder, "SeldazaSetup.exe"), new byte[4 << 20]);
+            var isCancelled = false;
+            EventAggregator.GetEvent<LoadingProgressChanged>().Subscribe(_ =>
+            {
+                if (!isCancelled)
+                {
+                    isCancelled = true;
+                    new LoadUpdateModel().FinishUpdating();
+                }
+            });
+
+            using (new UpdateServer(folder))
+            {
+                new HttpRequestHelper().DownloadApplicationAsync().Wait(20000);
+            }
+
+            var events = new List<string>();
+            while (LoadingEvents.TryTake(out var loadingEvent))
+                events.Add(loadingEvent);
+            Assert.True(isCancelled);
+            Assert.Equal(new[] { "started " + (4 << 20) }, events.Take(1));
+            Assert.Single(events, loadingEvent => loadingEvent.StartsWith("progress"));
+            Assert.DoesNotContain("finished", events);
+            Assert.False(File.Exists(new HttpRequestHelper().GetDownloadPath()));
+        }
     }
 }
