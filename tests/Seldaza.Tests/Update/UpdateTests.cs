@@ -103,7 +103,7 @@ namespace Seldaza.Tests.Update
             while (LoadingEvents.TryTake(out var loadingEvent))
                 events.Add(loadingEvent);
             Assert.True(isCancelled);
-            Assert.Equal(new[] { "started " + (4 << 20) }, events.Take(1));
+            Assert.Equal("started " + (4 << 20), events.First());
             Assert.Single(events, loadingEvent => loadingEvent.StartsWith("progress"));
             Assert.DoesNotContain("finished", events);
             Assert.False(File.Exists(new HttpRequestHelper().GetDownloadPath()));
