@@ -26,14 +26,14 @@ namespace Seldaza.ExportDialog.Helpers
             var commandLine = new StringBuilder();
           
             string dir = GetAppPath();
-            // The tool is run from the assembly folder, but the existence check below looks for
-            // "ExifTool.exe" relative to the current working directory.
+            // The tool is looked for and run in the assembly folder, whatever the working
+            // directory.
             string toolPath = string.Format("{0}/exiftool.exe", dir);
             commandLine.Append("-ver");
 
             string ret = "";
 
-            if (!File.Exists("ExifTool.exe"))
+            if (!File.Exists(toolPath))
             {
                 return false;
             }

@@ -138,7 +138,7 @@ namespace Seldaza.ExportDialog.Helpers
             var myEncoderParameters = GetEncoderParameters(myEncoderParameter);
 
             // Convert BitmapSource to Bitmap.
-            var bitmap = BitmapSourceToBitmap(fullImage);
+            using var bitmap = BitmapSourceToBitmap(fullImage);
             // The file must exist before SetExifToImage, which copies metadata into the written
             // file.
             bitmap.Save(parameters.FilePath, jpgEncoder, myEncoderParameters);
@@ -153,7 +153,7 @@ namespace Seldaza.ExportDialog.Helpers
         private static void ExportToPNG(BitmapSource fullImage, ExportHelperParameters parameters, string sourcePath)
         {
             // Save with png-converter
-            var bitmap = BitmapSourceToBitmap(fullImage);
+            using var bitmap = BitmapSourceToBitmap(fullImage);
             // PNG is saved with default GDI+ settings; quality, compression and depth settings are
             // not applied.
             bitmap.Save(parameters.FilePath, ImageFormat.Png);
@@ -188,7 +188,7 @@ namespace Seldaza.ExportDialog.Helpers
                 myEncoderParameterColorDepth);
 
             // Convert BitmapSource to Bitmap
-            var bitmap = BitmapSourceToBitmap(fullImage);
+            using var bitmap = BitmapSourceToBitmap(fullImage);
             bitmap.Save(parameters.FilePath, encoder, myEncoderParameters);
 
             // Set the EXIF TAGS to the image
@@ -210,17 +210,17 @@ namespace Seldaza.ExportDialog.Helpers
         private static void ExportToPDF(BitmapSource fullImage, ExportHelperParameters parameters, string sourcePath)
         {
             // Convert BitmapSource to Bitmap.
-            var bitmap = BitmapSourceToBitmap(fullImage);
-            var pdf = new PdfDocument();
+            using var bitmap = BitmapSourceToBitmap(fullImage);
+            using var pdf = new PdfDocument();
             // The page size is taken from the pixel dimensions, so one pixel maps to one PDF
             // point; a 3000×2000 image gives a 3000×2000 point page.
             var pdfPage = new PdfPage() { Width = parameters.ResultSize.Width, Height = parameters.ResultSize.Height };
             pdf.AddPage(pdfPage);
-            XGraphics xGraphics = XGraphics.FromPdfPage(pdf.Pages[0]);
-            var imageStream = new MemoryStream();
+            using XGraphics xGraphics = XGraphics.FromPdfPage(pdf.Pages[0]);
+            using var imageStream = new MemoryStream();
             bitmap.Save(imageStream, ImageFormat.Png);
             imageStream.Position = 0;
-            var xImage = XImage.FromStream(imageStream);
+            using var xImage = XImage.FromStream(imageStream);
             // The image is stretched to fill the whole page starting at the top-left corner.
             xGraphics.DrawImage(xImage, 0, 0, parameters.ResultSize.Width, parameters.ResultSize.Height);
             pdf.Save(parameters.FilePath);

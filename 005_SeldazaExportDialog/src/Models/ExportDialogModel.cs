@@ -254,10 +254,12 @@ namespace Seldaza.ExportDialog.Models
 
             int count = list.Count();
 
-            // An empty list returns here after navigating to the empty module, with no progress
+            // An empty list ends the export here and leaves the wait screen, with no progress
             // shown and no tracking.
             if (count == 0)
             {
+                _eventAggregator.GetEvent<ExportFinished>().Publish();
+                _eventAggregator.GetEvent<HideMainContent>().Publish();
                 return;
             }
 
@@ -329,9 +331,14 @@ namespace Seldaza.ExportDialog.Models
                     ExifPropertyItems = new List<ExifPropertyItem>(image.ExifPropertyItems)
                 };
 
-                // Cancellation does not break the loop, so after a cancel the remaining images
-                // still reach ExportAsync with a cancelled token.
+                // A cancel stops the loop once the current image's export returns; files already
+                // exported stay on disk.
                 await ExportHelper.ExportAsync(image, _cancellationTokenSource.Token, parameters);
+
+                if (_cancellationTokenSource.IsCancellationRequested)
+                {
+                    break;
+                }
 
                 NotifyProgress(loadingMessage, ++current, count, true);
 
@@ -405,6 +412,9 @@ namespace Seldaza.ExportDialog.Models
 
         private void OnShowExportDialogEvent(ImageSelectionEnum imageSelectionMode)
         {
+            // The dialog is modal, so the selected image and its processed image are those it
+            // was opened on.
+            OnSelectedNewImageFullChanged(ImageContainer.AllImages.InstanceGet.GetSelectedFullImage()?.NewImage);
             RaiseInitDialog(imageSelectionMode);
         }
 

@@ -607,8 +607,10 @@ namespace Seldaza.ExportDialog.ViewModels
 
     private bool ExportCommandCanExecute()
     {
-      // Export is blocked only for TIFF with a blank resolution.
-      return SelectedFormat != "TIFF" || !string.IsNullOrWhiteSpace(Resolution);
+      // A single export needs the selected image's processed image; TIFF needs a whole-number
+      // resolution.
+      return (ExportImageMode != ImageSelectionEnum.Single || _exportDialogModel.CanExecuteExportImage())
+        && (SelectedFormat != "TIFF" || int.TryParse(Resolution, out _));
     }
 
     private void ExportSingleImage()
@@ -709,7 +711,9 @@ namespace Seldaza.ExportDialog.ViewModels
         Depth = SelectedDepth,
         Pixel = SelectedPixel,
         QualityJpg = QualityJpg,
-        Resolution = Convert.ToInt32(Resolution),
+        // Only TIFF uses the resolution, and only TIFF shows it; a blank or pasted non-number left
+        // in the hidden field gives 0.
+        Resolution = int.TryParse(Resolution, out var resolution) ? resolution : 0,
       };
     }
 

@@ -12,7 +12,7 @@ namespace Seldaza.ExportImages.Converters
             var type = ExportTypeEnum.None;
             // Null, non-enum values and numbers outside the enum fall back to None, so the caption
             // is then empty.
-            if (Enum.IsDefined(typeof(ExportTypeEnum), value))
+            if (value is ExportTypeEnum && Enum.IsDefined(typeof(ExportTypeEnum), value))
             {
                 type = (ExportTypeEnum)value;
             }

@@ -61,6 +61,8 @@ namespace Seldaza.ExportImages.Models
             // trimmed list.
             _subscribeModel.CheckImagesLimit(ref images);
 
+            _isSharingCompleted = false;
+
             // Each run gets a new source, and OnExportCancelled cancels whichever one is current.
             _cancellationTokenSource = new CancellationTokenSource();
 

@@ -18,7 +18,7 @@ namespace Seldaza.ImageLoader.Helpers
             // default.
             if (param.DefaultValue == y_min && sliderValue < middle || param.DefaultValue == y_max && sliderValue > middle)
             {
-                return (float)param.DefaultValue;
+                return param.DefaultValue;
             }
 
             var quadratic = (y_max + y_min - 2 * param.DefaultValue) / (2 * (sliderMax - middle) * (sliderMax - middle));

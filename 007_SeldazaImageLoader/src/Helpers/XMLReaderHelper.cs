@@ -48,7 +48,8 @@ namespace Seldaza.ImageLoader.Helpers
         /// </summary>
         public List<AdjustmentLayer> GetAdjustmentLayersFromResource(string fileName)
         {
-            var doc = XDocument.Load(GetStreamReader(fileName));
+            using var stream = GetStreamReader(fileName);
+            var doc = XDocument.Load(stream);
 
             var adjustmetLayersDefaultValuesDictionary = ParseDocument(doc, "MPSPresetDefParamsKey");
             var adjustmetLayersMinValuesDictionary = ParseDocument(doc, "MPSPresetMinParamsKey");

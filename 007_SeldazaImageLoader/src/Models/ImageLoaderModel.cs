@@ -45,8 +45,8 @@ namespace Seldaza.ImageLoader.Models
 
             token.ThrowIfCancellationRequested();
 
-            // GetMipl still returns the object when opening fails (after showing a dialog), so the
-            // calls below run on an image that did not open.
+            // GetMipl throws when opening fails (after showing a dialog), so the calls below only
+            // run on an opened image.
             using (MiplData mipl = GetMipl(correctPath, new System.Drawing.Size(imageWidth, imageHeight)))
             {
                 // With a 400x400 box, a 4000x3000 source gives height 300.
@@ -203,6 +203,8 @@ namespace Seldaza.ImageLoader.Models
             if (code != MiplReaderErrorCode.Succeeded)
             {
                 ShowLoadError(code);
+                mipl.Dispose();
+                throw new ApplicationException("Cannot open image! Error: " + code);
             }
 
             return mipl;
@@ -258,17 +260,16 @@ namespace Seldaza.ImageLoader.Models
                 return actualImageHeight;
             }
 
-            // Landscape images are bound by width only and portrait images by height only. So for
-            // a 4000x3000 image in a 2000x1000 box, the result is 1500 and goes past the height
-            // bound.
+            // Both bounds hold for either orientation. So for a 4000x3000 image in a 2000x1000 box,
+            // the result is 1000.
             double widthToHeightRatio = (double)imageSize.Width / imageSize.Height;
             if (widthToHeightRatio >= 1)
             {
-                actualImageHeight = (int)(Math.Min(imageSize.Width, maxImageWidth) / widthToHeightRatio);
+                actualImageHeight = (int)Math.Min(Math.Min(imageSize.Width, maxImageWidth) / widthToHeightRatio, maxImageHeight);
             }
             else
             {
-                double tempMaxWidth = Math.Min(maxImageHeight, imageSize.Height) * widthToHeightRatio;
+                double tempMaxWidth = Math.Min(Math.Min(maxImageHeight, imageSize.Height) * widthToHeightRatio, maxImageWidth);
                 actualImageHeight = (int)(Math.Min(imageSize.Width, tempMaxWidth) / widthToHeightRatio);
             }
 

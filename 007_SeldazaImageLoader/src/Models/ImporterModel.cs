@@ -166,15 +166,15 @@ namespace Seldaza.ImageLoader.Models
             foreach (var filePath in uniquePaths)
             {
                 var fullImage = await _processor.GetPreviewImage(filePath);
+                // The cancel check runs after every preview, loaded or failed, so a cleared session
+                // gets neither the image nor a count from the old one.
+                if (_isLoadCanceled)
+                {
+                    return errorFilePaths;
+                }
+
                 if (fullImage != null)
                 {
-                    // The cancel check runs only after a successful preview, so a cleared session
-                    // drops that image instead of adding it.
-                    if (_isLoadCanceled)
-                    {
-                        return errorFilePaths;
-                    }
-
                     _setAllImages.AddImage(fullImage);
                     totalCount++;
 

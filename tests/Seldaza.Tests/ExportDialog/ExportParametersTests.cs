@@ -1,4 +1,7 @@
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
+using Seldaza.ExportDialog.Helpers;
 using Seldaza.ExportDialog.Models;
 using Seldaza.ExportDialog.ViewModels;
 using Xunit;
@@ -38,6 +41,25 @@ namespace Seldaza.Tests.ExportDialog
             resize.Height = 10;
             resize.SetDimensions();
             Assert.Equal((width, height, false, true), (resize.Width, resize.Height, resize.SizesIsReadOnly, resize.WidthIsVisible));
+        }
+
+        /// <summary>
+        /// The metadata tool lies beside the program; a script stands in for it here.
+        /// </summary>
+        [Fact]
+        public void ExifTool_IsFoundBesideTheProgram()
+        {
+            var tool = Path.Combine(Path.GetDirectoryName(typeof(ExifToolWrapper).Assembly.Location), "exiftool.exe");
+            File.WriteAllText(tool, "#!/bin/sh\necho 12.76\n");
+            Process.Start("chmod", $"+x \"{tool}\"").WaitForExit();
+            try
+            {
+                Assert.True(new ExifToolWrapper().CheckToolExists());
+            }
+            finally
+            {
+                File.Delete(tool);
+            }
         }
     }
 }
