@@ -14,6 +14,10 @@ namespace Seldaza.MessageDialog
 		[ThreadStatic]
 		private static IMessageDialogView _dialogView;
 
+		/// <summary>
+		/// Kept per thread too, so dialogs closing on two threads each report their own button.
+		/// </summary>
+		[ThreadStatic]
 		private static MessageBoxResult _dialogResult;
 
 		private static readonly ISoundWorker _soundWorker;

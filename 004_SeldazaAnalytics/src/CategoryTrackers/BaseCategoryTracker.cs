@@ -108,8 +108,8 @@ namespace Seldaza.Analytics.CategoryTrackers
         }
         /// <summary>
         /// Builds the form body from the table; key order follows Hashtable enumeration, not
-        /// insertion. Values are not URL-encoded, so a label containing "&amp;", "=" or spaces
-        /// changes how the body is parsed.
+        /// insertion. Values are URL-encoded, so a label containing "&amp;", "=" or spaces stays
+        /// one value.
         /// </summary>
         private string GetStringData(Hashtable values)
         {
@@ -123,7 +123,7 @@ namespace Seldaza.Analytics.CategoryTrackers
                 {
                     sb.Append(key.ToString());
                     sb.Append("=");
-                    sb.Append(values[key].ToString());
+                    sb.Append(Uri.EscapeDataString(values[key].ToString()));
                 }
             }
             return sb.ToString();

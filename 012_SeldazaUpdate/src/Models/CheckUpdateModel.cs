@@ -47,7 +47,9 @@ namespace Seldaza.Update.Models
         {
             try
             {
-                Task.Run(async () => await CheckForUpdatesAsync());
+                // A failed check offers no update, so the dialog leaves the checking view.
+                Task.Run(async () => await CheckForUpdatesAsync())
+                    .ContinueWith(check => _eventAggregator.GetEvent<CheckUpdateFinished>().Publish(false), TaskContinuationOptions.OnlyOnFaulted);
             }
             catch
             {

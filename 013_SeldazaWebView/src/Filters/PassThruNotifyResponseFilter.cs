@@ -33,23 +33,27 @@ namespace Seldaza.WebView.Filters
 				return FilterStatus.Done;
 			}
 
-			dataInRead = dataIn.Length;
-			dataOutWritten = Math.Min(dataInRead, dataOut.Length);
+			// Only what fits in the output is read; the engine passes the rest in again.
+			dataInRead = Math.Min(dataIn.Length, dataOut.Length);
+			dataOutWritten = dataInRead;
+			var status = dataInRead < dataIn.Length ? FilterStatus.NeedMoreData : FilterStatus.Done;
 
-			dataIn.CopyTo(dataOut);
+			var buffer = new byte[dataOutWritten];
+			dataIn.Read(buffer, 0, buffer.Length);
+			dataOut.Write(buffer, 0, buffer.Length);
 
 			// The text is always decoded as UTF-8, whatever charset the response declares.
 			using (var reader = new StreamReader(dataIn, Encoding.UTF8))
 			{
-				// CopyTo left the position at the end, so without this rewind the reader would get
-				// an empty string.
+				// The copy moved the position, so without this rewind the reader would miss what it
+				// copied.
 				dataIn.Position = 0;
 				var response = reader.ReadToEnd();
 
 				_onResponse?.Invoke(response);
 			}
 
-			return FilterStatus.Done;
+			return status;
 		}
 
 		public void Dispose()

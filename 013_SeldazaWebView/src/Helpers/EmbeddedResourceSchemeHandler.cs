@@ -97,6 +97,7 @@ namespace Seldaza.WebView.Helpers
 
 		void IDisposable.Dispose()
 		{
+			_stream?.Dispose();
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using CefSharp;
@@ -66,11 +67,16 @@ namespace Seldaza.Tests.WebView
             var filter = handler.GetResourceResponseFilter(null, null, new Request { Url = "https://api.seldaza.example/user?token=1" }, null);
             var dataIn = new MemoryStream(Encoding.UTF8.GetBytes(body));
             var dataOut = new MemoryStream(new byte[dataIn.Length]);
-            dataOut.SetLength(0);
-            filter.Filter(dataIn, out _, dataOut, out _);
+            Assert.Equal(FilterStatus.Done, filter.Filter(dataIn, out _, dataOut, out _));
 
             Assert.Equal(new[] { body }, received);
             Assert.Equal(body, Encoding.UTF8.GetString(dataOut.ToArray()));
+
+            // An output smaller than the input takes what fits and asks for the rest again.
+            var smallOut = new MemoryStream(new byte[10]);
+            Assert.Equal(FilterStatus.NeedMoreData, filter.Filter(new MemoryStream(Encoding.UTF8.GetBytes(body)), out var read, smallOut, out var written));
+            Assert.Equal((10L, 10L), (read, written));
+            Assert.Equal(Encoding.UTF8.GetBytes(body).Take(10), smallOut.ToArray());
         }
 
         [Fact]
