@@ -54,7 +54,7 @@ namespace Common.Licensing.Models
                 SupportRequested = OnSupportRequested,
                 CreateAccountRequested = OnCreateAccountRequested,
                 ForgotPasswordRequested = OnForgotPasswordRequested,
-                Requested = OnCloseRequested
+                Requested = OnUriRequested
             };
             _localizator = new Localizator();
             _eventTrackingModel = new EventTrackingModel();
@@ -320,14 +320,14 @@ namespace Common.Licensing.Models
 
         private void RestartApplication()
         {
-            Application.Current.Dispatcher.Invoke((System.Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 System.Diagnostics.Process.Start(Application.ResourceAssembly.Location);
                 System.Windows.Application.Current.Shutdown();
-            }));
+            });
         }
 
-        private void OnCloseRequested(string uri)
+        private void OnUriRequested(string uri)
         {
             _eventTrackingModel.TrackRequestEvent(uri, _isQuiting);
         }
