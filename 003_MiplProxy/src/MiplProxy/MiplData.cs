@@ -13,12 +13,12 @@ namespace MiplProxy
 
         public void StartProcessing()
         {
-            startProcessing(NativeModule.ProcessingCallback, NativeModule.NativeImage);
+            StartProcessing(NativeModule.ProcessingCallback, NativeModule.NativeImage);
         }
 
         public BitmapSource GetOriginalImage()
         {
-            return getOriginalImage(NativeModule.NativeImage);
+            return GetOriginalImage(NativeModule.NativeImage);
         }
 
         [HandleProcessCorruptedStateExceptions]
