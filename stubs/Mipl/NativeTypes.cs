@@ -1,5 +1,5 @@
 // Stand-in for the native image engine (stubs/Mipl): the native type names that
-// 003_MiplProxy/src/Module1.cs declares its imports with, as empty types. Nothing calls those
+// src/MiplProxy/Module1.cs declares its imports with, as empty types. Nothing calls those
 // imports; the names only let Module1.cs compile.
 #pragma warning disable IDE1006
 
