@@ -23,13 +23,11 @@ namespace Seldaza.Analytics.CategoryTrackers
         /// </summary>
         public async Task TrackLoadImageQuantityTrial(int imageCount)
         {
-            var label = GetLabelByImagesCount(imageCount);
-            await TrackEvent("Load image_trial_win", "quantity", label); 
+            await TrackEvent("Load image_trial_win", "quantity", GetLabelByImagesCount(imageCount));
         }
         public async Task TrackLoadImageQuantityUser(int imageCount)
         {
-            var label = GetLabelByImagesCount(imageCount);
-            await TrackEvent("Load image_user_win", "quantity", label);
+            await TrackEvent("Load image_user_win", "quantity", GetLabelByImagesCount(imageCount));
         }
     }
 }
