@@ -303,7 +303,7 @@ namespace Seldaza.ExportDialog.Helpers
         }
 
         /// <summary>
-        /// Writes only the items whose Id is a member of MSDNImagePropertyTags; all others are
+        /// Writes only the items whose Id is a member of ExifImageTagStandardEnum; all others are
         /// skipped.
         /// </summary>
         private static void SetExifToImage(Image bitmap, List<ExifPropertyItem> exifPropertyItems)

@@ -401,14 +401,14 @@ namespace Seldaza.ExportDialog.ViewModels
       SetPathToFile();
     }
 
-    private void InitDialog(ImageSelectionEnum isExportSingleImage)
+    private void InitDialog(ImageSelectionEnum imageSelectionMode)
     {
       // If the mode is unchanged, nothing is done, so a file name the user already chose is kept.
-      if (ExportImageMode == isExportSingleImage)
+      if (ExportImageMode == imageSelectionMode)
       {
         return;
       }
-      ExportImageMode = isExportSingleImage;
+      ExportImageMode = imageSelectionMode;
       SetPathToFile();
     }
 
@@ -489,7 +489,7 @@ namespace Seldaza.ExportDialog.ViewModels
           break;
         case "PDF":
           _saveVisibilityViewModel.SetPngFormat();
-          _formatFilter = string.Format("PDF|*.pdf");
+          _formatFilter = "PDF|*.pdf";
           break;
         case "TIFF":
           _saveVisibilityViewModel.SetTiffFormat();
@@ -547,13 +547,13 @@ namespace Seldaza.ExportDialog.ViewModels
       fileDialog.Filter = _formatFilter;
       if (fileDialog.ShowDialog() == DialogResult.OK)
       {
-        var directoruName = Path.GetDirectoryName(fileDialog.FileName);
+        var directoryName = Path.GetDirectoryName(fileDialog.FileName);
 
-        directoruName = PathHelper.GetNormalizedFolderPath(directoruName);
+        directoryName = PathHelper.GetNormalizedFolderPath(directoryName);
 
         // The path is stored without an extension. The picked file's extension is kept separately
         // and used at export.
-        PathToFile = directoruName + Path.GetFileNameWithoutExtension(fileDialog.FileName);
+        PathToFile = directoryName + Path.GetFileNameWithoutExtension(fileDialog.FileName);
         _extension = Path.GetExtension(fileDialog.FileName);
       }
     }
@@ -656,14 +656,12 @@ namespace Seldaza.ExportDialog.ViewModels
     /// </summary>
     private bool RequestOverwriteSingle()
     {
-      _localizator.GetStringByKey("file_exist_message");
-
       var message = _localizator.GetStringByKey("file_exist_message");
-      var titlw = _localizator.GetStringByKey("overwrite_existing_file");
+      var title = _localizator.GetStringByKey("overwrite_existing_file");
       var cancelText = _localizator.GetStringByKey("cancel");
       var yesText = _localizator.GetStringByKey("overwrite");
 
-      return MessageDialogBox.Show(message, titlw, MessageBoxButton.YesNo, yesButtonText: yesText, noButtonText: cancelText, isSoundEnabled: true) == MessageBoxResult.Yes;
+      return MessageDialogBox.Show(message, title, MessageBoxButton.YesNo, yesButtonText: yesText, noButtonText: cancelText, isSoundEnabled: true) == MessageBoxResult.Yes;
     }
 
     /// <summary>
@@ -673,11 +671,11 @@ namespace Seldaza.ExportDialog.ViewModels
     private ExistingFileAction RequestOverwriteMultiple()
     {
       var message = _localizator.GetStringByKey("files_exist_message");
-      var titlw = _localizator.GetStringByKey("overwrite_existing_file");
+      var title = _localizator.GetStringByKey("overwrite_existing_file");
       var renameText = _localizator.GetStringByKey("rename");
       var yesText = _localizator.GetStringByKey("overwrite");
 
-      var messageBoxResult = MessageDialogBox.Show(message, titlw, MessageBoxButton.YesNoCancel, yesButtonText: yesText, noButtonText: renameText, isSoundEnabled: true);
+      var messageBoxResult = MessageDialogBox.Show(message, title, MessageBoxButton.YesNoCancel, yesButtonText: yesText, noButtonText: renameText, isSoundEnabled: true);
 
       if (messageBoxResult == MessageBoxResult.Yes)
       {
