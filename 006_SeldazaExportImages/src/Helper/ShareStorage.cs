@@ -109,8 +109,8 @@ namespace Seldaza.ExportImages.Helper
 
                 if (xDocument.Root != null)
                 {
-                    var xElementFB = xDocument.Root.Elements(Twitter).FirstOrDefault();
-                    if (xElementFB == null)
+                    var xElementTwitter = xDocument.Root.Elements(Twitter).FirstOrDefault();
+                    if (xElementTwitter == null)
                     {
                         xDocument.Root.Add(new XElement(Twitter,
                                                         new XElement(AuthorizationKey, authorizationKey),
@@ -118,8 +118,8 @@ namespace Seldaza.ExportImages.Helper
                     }
                     else
                     {
-                        xElementFB.SetElementValue(AuthorizationKey, authorizationKey);
-                        xElementFB.SetElementValue(AuthorizationSecret, authorizationSecret);
+                        xElementTwitter.SetElementValue(AuthorizationKey, authorizationKey);
+                        xElementTwitter.SetElementValue(AuthorizationSecret, authorizationSecret);
                     }
                 }
 
@@ -164,8 +164,8 @@ namespace Seldaza.ExportImages.Helper
             try
             {
                 var xDocument = XDocument.Load(PathToFile);
-                var xElementFB = xDocument.Root.Elements(Twitter);
-                foreach (var element in xElementFB)
+                var xElementTwitter = xDocument.Root.Elements(Twitter);
+                foreach (var element in xElementTwitter)
                 {
                     var xElementToken = element.Elements(AuthorizationKey);
                     foreach (var xElement in xElementToken)
@@ -189,8 +189,8 @@ namespace Seldaza.ExportImages.Helper
             try
             {
                 var xDocument = XDocument.Load(PathToFile);
-                var xElementFB = xDocument.Root.Elements(Twitter);
-                foreach (var element in xElementFB)
+                var xElementTwitter = xDocument.Root.Elements(Twitter);
+                foreach (var element in xElementTwitter)
                 {
                     var xElementToken = element.Elements(AuthorizationSecret);
                     foreach (var xElement in xElementToken)

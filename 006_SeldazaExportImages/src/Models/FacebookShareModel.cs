@@ -177,10 +177,10 @@ namespace Seldaza.ExportImages.Models
             };
 
             dynamic result = new FacebookClient().Get("/oauth/access_token", parameters);
-            string accesToken = result.access_token.ToString();
-            ShareStorage.SaveAccessTokenFacebook(accesToken);
+            string accessToken = result.access_token.ToString();
+            ShareStorage.SaveAccessTokenFacebook(accessToken);
 
-            return accesToken;
+            return accessToken;
 
         }
 
@@ -293,16 +293,16 @@ namespace Seldaza.ExportImages.Models
 
         private FacebookMediaObject EncodeImage(string fileName, BitmapSource image)
         {
-            var covert = new FacebookMediaObject
+            var mediaObject = new FacebookMediaObject
             {
                 FileName = fileName + ".jpg",
                 ContentType = "image/jpg"
             };
 
             var data = ImageSourceToBytes(new JpegBitmapEncoder(), image);
-            covert.SetValue(data);
+            mediaObject.SetValue(data);
 
-            return covert;
+            return mediaObject;
         }
 
         private void Close()

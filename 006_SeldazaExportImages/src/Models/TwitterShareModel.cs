@@ -55,7 +55,7 @@ namespace Seldaza.ExportImages.Models
 
         public async Task PrepareSharing()
         {
-            var shareingDictionary = new Dictionary<string, int>();
+            var sharingDictionary = new Dictionary<string, int>();
             var images = GetAllImages();
             // The licensing check may replace the list through ref, so every later count reads the
             // trimmed list.
@@ -98,13 +98,13 @@ namespace Seldaza.ExportImages.Models
 
                         // Per-extension counts for tracking, e.g. two jpg and one png give {jpg:
                         // 2, png: 1}.
-                        if (shareingDictionary.ContainsKey(ext))
+                        if (sharingDictionary.ContainsKey(ext))
                         {
-                            shareingDictionary[ext]++;
+                            sharingDictionary[ext]++;
                         }
                         else
                         {
-                            shareingDictionary.Add(ext, 1);
+                            sharingDictionary.Add(ext, 1);
                         }
 
                         var fileName = Path.GetFileNameWithoutExtension(path);
@@ -135,11 +135,11 @@ namespace Seldaza.ExportImages.Models
             }
             finally
             {
-                // _isSharingCompleted is set only by SherePhotoCollection, so the load event is
+                // _isSharingCompleted is set only by SharePhotoCollection, so the load event is
                 // tracked only once a post has been attempted.
                 if (_isSharingCompleted)
                 {
-                    _eventTrackerModel.TrackLoadEvent(ExportTypeEnum.Twitter, shareingDictionary, images.Count());
+                    _eventTrackerModel.TrackLoadEvent(ExportTypeEnum.Twitter, sharingDictionary, images.Count());
                 }
 
                 // The close request is raised on every exit path, whatever happened above.
@@ -149,13 +149,13 @@ namespace Seldaza.ExportImages.Models
 
         public Uri GetLoginUrl()
         {
-            var oauthCredentials0 = new ConsumerCredentials(AppId, AppSecret);
+            var oauthCredentials = new ConsumerCredentials(AppId, AppSecret);
 
             try
             {
                 // Starts a new OAuth request. The returned context is what GetUserData needs to
                 // turn the verifier into credentials.
-                _authenticationContext = AuthFlow.InitAuthentication(oauthCredentials0, RedirectURL);
+                _authenticationContext = AuthFlow.InitAuthentication(oauthCredentials, RedirectURL);
             }
             catch (Exception ex)
             {
@@ -174,11 +174,11 @@ namespace Seldaza.ExportImages.Models
 
         public Uri GetLogOutUrl()
         {
-            var oauthCredentials0 = new ConsumerCredentials(AppId, AppSecret);
+            var oauthCredentials = new ConsumerCredentials(AppId, AppSecret);
 
             try
             {
-                _authenticationContext = AuthFlow.InitAuthentication(oauthCredentials0, RedirectURL);
+                _authenticationContext = AuthFlow.InitAuthentication(oauthCredentials, RedirectURL);
             }
             catch (Exception ex)
             {
@@ -258,7 +258,7 @@ namespace Seldaza.ExportImages.Models
             return _fileNamesAndImages.Count;
         }
 
-        public void SherePhotoCollection(string message)
+        public void SharePhotoCollection(string message)
         {
             // Set before posting, so Close and tracking treat the run as shared even if a post
             // fails.

@@ -27,7 +27,7 @@ namespace Seldaza.ExportImages.Models
         public Action StateChanged;
 
         /// <summary>
-        /// Set by SetExportCount, kept through ProgressOperation, reported to licensing on
+        /// Set by SetExportCount, kept through WaitExport, reported to licensing on
         /// completion, then reset.
         /// </summary>
         private int _totalCount;
@@ -139,8 +139,8 @@ namespace Seldaza.ExportImages.Models
                 }
             }
 
-            // Any navigation other than ProgressOperation clears the count, so a later completion
-            // never reports a stale number. ProgressOperation keeps it because its text depends on
+            // Any navigation other than WaitExport clears the count, so a later completion
+            // never reports a stale number. WaitExport keeps it because its text depends on
             // it.
             if (module != NavigateModuleNamesEnum.WaitExport)
             {

@@ -40,7 +40,7 @@ namespace Seldaza.ExportImages.ViewModels
 
         protected override void Share()
         {
-            _model.SherePhotoCollection(Message);
+            _model.SharePhotoCollection(Message);
         }
 
         protected override Uri GetLogOutUri()
