@@ -51,14 +51,14 @@ namespace Seldaza.ImageLoader.Helpers
             using var stream = GetStreamReader(fileName);
             var doc = XDocument.Load(stream);
 
-            var adjustmetLayersDefaultValuesDictionary = ParseDocument(doc, "MPSPresetDefParamsKey");
-            var adjustmetLayersMinValuesDictionary = ParseDocument(doc, "MPSPresetMinParamsKey");
-            var adjustmetLayersMaxValuesDictionary = ParseDocument(doc, "MPSPresetMaxParamsKey");
+            var adjustmentLayersDefaultValuesDictionary = ParseDocument(doc, "MPSPresetDefParamsKey");
+            var adjustmentLayersMinValuesDictionary = ParseDocument(doc, "MPSPresetMinParamsKey");
+            var adjustmentLayersMaxValuesDictionary = ParseDocument(doc, "MPSPresetMaxParamsKey");
 
 
-            var result = CreateLayers(adjustmetLayersDefaultValuesDictionary);
-            SetMinValues(result, adjustmetLayersMinValuesDictionary);
-            SetMaxValues(result, adjustmetLayersMaxValuesDictionary);
+            var result = CreateLayers(adjustmentLayersDefaultValuesDictionary);
+            SetMinValues(result, adjustmentLayersMinValuesDictionary);
+            SetMaxValues(result, adjustmentLayersMaxValuesDictionary);
 
             return result;
         }
@@ -101,13 +101,13 @@ namespace Seldaza.ImageLoader.Helpers
 
                     // InvariantCulture keeps the dot decimal separator whatever the user locale
                     // is.
-                    var testDouble = Double.Parse(keyValuePair.Value, CultureInfo.InvariantCulture);
+                    var defaultValue = Double.Parse(keyValuePair.Value, CultureInfo.InvariantCulture);
 
                     var param = new EffectParam()
                     {
                         Name = names[1],
-                        DefaultValue = testDouble,
-                        Value = testDouble,
+                        DefaultValue = defaultValue,
+                        Value = defaultValue,
                     };
 
                     layer.ParamsList.Add(param);
@@ -199,15 +199,13 @@ namespace Seldaza.ImageLoader.Helpers
 
                 // Zip pairs each key with the next non-key element by position, so keys and values
                 // must alternate.
-                Dictionary<string, string> dictElement = XDocument.Parse(xdocument.Descendants("dict")
+                return XDocument.Parse(xdocument.Descendants("dict")
                     .SelectMany(d => d.Elements("key")
                     .Zip(d.Elements().Where(e => e.Name != "key"), (k, v) => new { Key = k, Value = v }))
                     .Where(x => x.Key.Value == keyWord).FirstOrDefault().Value.ToString()).Elements()
                     .SelectMany(d => d.Elements("key")
                         .Zip(d.Elements().Where(e => e.Name != "key"),
-                            (k, v) => new { Key = k, Value = v })).Select(i => i).ToDictionary(i => i.Key.Value, i => i.Value.Value);
-
-                return dictElement;
+                            (k, v) => new { Key = k, Value = v })).ToDictionary(i => i.Key.Value, i => i.Value.Value);
             }
             catch (Exception e)
             {
@@ -222,9 +220,9 @@ namespace Seldaza.ImageLoader.Helpers
     /// </summary>
     private Stream GetStreamReader(string fileName)
     {
-        Assembly asssemb = Assembly.GetExecutingAssembly();
-        String name = asssemb.GetName().Name + ".Data." + fileName;
-        return asssemb.GetManifestResourceStream(name);
+        Assembly assembly = Assembly.GetExecutingAssembly();
+        String name = assembly.GetName().Name + ".Data." + fileName;
+        return assembly.GetManifestResourceStream(name);
     }
 
         #endregion

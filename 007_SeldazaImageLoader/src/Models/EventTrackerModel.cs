@@ -22,7 +22,7 @@ namespace Seldaza.ImageLoader.Models
         }
 
         /// <summary>
-        /// Statuses other than Subscribe and Trial send nothing. A null or empty raw dictionary
+        /// Statuses other than Active and Trialing send nothing. A null or empty raw dictionary
         /// only skips the per-format events, while the total is always sent for the two tracked
         /// states.
         /// </summary>
@@ -52,7 +52,7 @@ namespace Seldaza.ImageLoader.Models
                     }
                 case SubscribeStatusEnum.Trialing:
                 {
-                    // Mirrors the Subscribe branch but routes to the Trial events, so a change to
+                    // Mirrors the Active branch but routes to the Trial events, so a change to
                     // one branch has to be repeated in the other.
                     _eventTracker.Welcome.TrackLoadImageQuantityTrial(totalCount);
                     if (notRawImagesCount > 0)

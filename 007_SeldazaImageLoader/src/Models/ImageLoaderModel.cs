@@ -343,9 +343,7 @@ namespace Seldaza.ImageLoader.Models
 
         private BitmapSource GetOriginalImage(MiplData mipl, int imageHeight)
         {
-            BitmapSource image = null;
-
-            image = mipl.GetOriginalImage(imageHeight);
+            BitmapSource image = mipl.GetOriginalImage(imageHeight);
             
             // Frozen so the bitmap can cross from the worker thread to the UI thread.
             if (image != null && image.CanFreeze)

@@ -26,17 +26,17 @@ namespace Seldaza.ImageLoader.Models
         /// </summary>
         public virtual async Task AddImagesOnDrag(string[] fileNames)
         {
-            var importedFiles =  await _importer.ImportImages(fileNames, LoadEventEnum.Drag);
+            await _importer.ImportImages(fileNames, LoadEventEnum.Drag);
         }
 
         public virtual async Task AddImagesOnHeader(string[] fileNames)
         {
-            var importedFiles = await _importer.ImportImages(fileNames, LoadEventEnum.Header);
+            await _importer.ImportImages(fileNames, LoadEventEnum.Header);
         }
 
         public virtual async Task AddImagesOnButton(string[] fileNames)
         {
-            var importedFiles = await _importer.ImportImages(fileNames, LoadEventEnum.Button);
+            await _importer.ImportImages(fileNames, LoadEventEnum.Button);
         }
     }
 }

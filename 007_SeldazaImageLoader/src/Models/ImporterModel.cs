@@ -62,9 +62,9 @@ namespace Seldaza.ImageLoader.Models
             }
 
             var anyImages = _getAllImages.GetAllFullImages().Any();
-            // True when more than one new path remains, despite the name; together with anyImages
-            // it decides single-image versus grid mode.
-            var firstImage = uniquePathes.Skip(1).Any();
+            // True when more than one new path remains; together with anyImages it decides
+            // single-image versus grid mode.
+            var hasSeveralNewImages = uniquePathes.Skip(1).Any();
 
             // May shrink uniquePaths to the licence batch limit, so the mode decision above uses
             // the count before trimming.
@@ -73,7 +73,7 @@ namespace Seldaza.ImageLoader.Models
                 return result;
             }
 
-            var newApplicationModeToSet = !anyImages && !firstImage ? ApplicationModesEnum.SingleImage : ApplicationModesEnum.MultiImage;
+            var newApplicationModeToSet = !anyImages && !hasSeveralNewImages ? ApplicationModesEnum.SingleImage : ApplicationModesEnum.MultiImage;
             if (ApplicationState.Instance.CurrentMode != newApplicationModeToSet)
             {
                 ApplicationState.Instance.CurrentMode = newApplicationModeToSet;

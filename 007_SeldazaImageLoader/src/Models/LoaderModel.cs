@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Media.Imaging;
 using Seldaza.ImageLoader.DataModels;
+using Seldaza.ImageLogic.Consts;
 using Seldaza.ImageLogic.DataModels;
 using Seldaza.ImageLogic.Events;
 using Prism.Events;
@@ -30,10 +31,7 @@ namespace Seldaza.ImageLoader.Models
         /// </summary>
         public async Task<FullImage> GetPreviewImage(string filePath)
         {
-            FullImage fullImage = null;
-            fullImage = await Load(filePath, () => _imageLoaderModel.GetPreviewImage(filePath, CancellationToken.None, 400, 400));
-
-            return fullImage;
+            return await Load(filePath, () => _imageLoaderModel.GetPreviewImage(filePath, CancellationToken.None, 400, 400));
         }
 
         /// <summary>
@@ -42,34 +40,22 @@ namespace Seldaza.ImageLoader.Models
         /// </summary>
         public async Task<FullImage> GetFitToScreenImage(string filePath, CancellationToken token)
         {
-            FullImage fullImage = null;
-            fullImage = await Load(filePath, () => _imageLoaderModel.GetFitToScreenImage(filePath, token, 2000, 2000));
-
-            return fullImage;
+            return await Load(filePath, () => _imageLoaderModel.GetFitToScreenImage(filePath, token, ParametersConst.MaxImageWidth, ParametersConst.MaxImageHeight));
         }
 
         public async Task<BitmapSource> GetExportBitmapSource(string filePath, CancellationToken token)
         {
-            BitmapSource bitmapSource = null;
-            bitmapSource = await Load(filePath, () => _imageLoaderModel.GetExportBitmapSource(filePath, token));
-
-            return bitmapSource;
+            return await Load(filePath, () => _imageLoaderModel.GetExportBitmapSource(filePath, token));
         }
 
         public async Task<BitmapSource> GetExportBitmapSource(string filePath, int maxCompressSize, CancellationToken token)
         {
-            BitmapSource bitmapSource = null;
-            bitmapSource = await Load(filePath, () => _imageLoaderModel.GetExportBitmapSource(filePath, maxCompressSize, token));
-
-            return bitmapSource;
+            return await Load(filePath, () => _imageLoaderModel.GetExportBitmapSource(filePath, maxCompressSize, token));
         }
 
         public async Task<BitmapSource> GetExportBitmapSource(string filePath, CancellationToken token, ImageExportParameters parameters)
         {
-            BitmapSource bitmapSource = null;
-            bitmapSource = await Load(filePath, () => _imageLoaderModel.GetExportBitmapSource(filePath, token, parameters.ResultingImageSize, parameters.ColorProfile, parameters.Dpi));
-
-            return bitmapSource;
+            return await Load(filePath, () => _imageLoaderModel.GetExportBitmapSource(filePath, token, parameters.ResultingImageSize, parameters.ColorProfile, parameters.Dpi));
         }
 
         /// <summary>
@@ -114,9 +100,9 @@ namespace Seldaza.ImageLoader.Models
                 // a cancel apart from a failure.
                 return null;
             }
-            catch (System.Exception ex2)
+            catch (System.Exception ex)
             {
-                this.ErrorMessage = ex2.Message;
+                this.ErrorMessage = ex.Message;
             }
 
             // A loader that returns null without throwing still gets an error, so a null result
