@@ -20,8 +20,8 @@ namespace Seldaza.ImageLogic.Common
             try
             {
                 // Ratio of target height to the source's device-independent height.
-                var resultHeight = height / source.Height;
-                var resultWidth = (int)(source.Width * resultHeight);
+                var heightRatio = height / source.Height;
+                var resultWidth = (int)(source.Width * heightRatio);
                 bitmap.BeginInit();
                 bitmap.Source = source;
                 // Factors are based on pixel size, so the output size in pixels matches the

@@ -15,8 +15,8 @@ namespace Seldaza.ImageLogic.DataModels
     public class FullImage : ObservableItem, IFullImage
     {
         #region variables
-        private bool _isSelected = false;
-        private BitmapSource _SmallImage;
+        private bool _isChecked = false;
+        private BitmapSource _smallImage;
         #endregion
         #region public property
 
@@ -34,26 +34,26 @@ namespace Seldaza.ImageLogic.DataModels
 
         public bool IsChecked
         {
-            get { return _isSelected; }
+            get { return _isChecked; }
             set
             {
                 // Skipping equal values avoids a change notification when nothing changed.
-                if (_isSelected == value)
+                if (_isChecked == value)
                     return;
-                _isSelected = value;
+                _isChecked = value;
                 RaisePropertyChanged(() => IsChecked);
             }
         }
 
         public BitmapSource SmallImage
         {
-            get { return _SmallImage; }
+            get { return _smallImage; }
             set
             {
                 // Reference comparison: assigning the same bitmap instance raises nothing.
-                if (_SmallImage == value)
+                if (_smallImage == value)
                     return;
-                _SmallImage = value;
+                _smallImage = value;
                 RaisePropertyChanged(() => SmallImage);
             }
         }

@@ -1,4 +1,4 @@
-using Seldaza.ImageLogic.ProgresStausCollection;
+using Seldaza.ImageLogic.ProgressStatusCollection;
 using Seldaza.Localization;
 
 namespace Seldaza.ExportImages.Models

@@ -4,7 +4,7 @@ using static Seldaza.ImageLogic.Events.CommonEvents.ExportEvents;
 using static Seldaza.ImageLogic.Events.CommonEvents.NavigationEvents;
 using static Seldaza.ImageLogic.Events.CommonEvents.ProgressOperationEvents;
 using Seldaza.ImageLogic.ImageLogics;
-using Seldaza.ImageLogic.ProgresStausCollection;
+using Seldaza.ImageLogic.ProgressStatusCollection;
 using Seldaza.Localization;
 using Prism.Events;
 using System;

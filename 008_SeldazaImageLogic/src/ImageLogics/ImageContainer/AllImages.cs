@@ -136,15 +136,15 @@ namespace Seldaza.ImageLogic.ImageLogics.ImageContainer
             _eventAggregator.GetEvent<SelectedImageChangedEvent>().Publish(fullImage);
         }
 
-        public void DeleteImage(IFullImage fullImages)
+        public void DeleteImage(IFullImage fullImage)
         {
-            if (fullImages == null)
+            if (fullImage == null)
                 return;
             lock (_images)
-                _images.Remove(fullImages);
-            if (_selectedImage == fullImages)
+                _images.Remove(fullImage);
+            if (_selectedImage == fullImage)
                 _selectedImage = null;
-            _eventAggregator.GetEvent<ImageRemove>().Publish(fullImages);
+            _eventAggregator.GetEvent<ImageRemove>().Publish(fullImage);
         }
 
         public void SetImagesCount(int imagesCount, bool loadedIsFull = false)

@@ -34,8 +34,8 @@ namespace Seldaza.ImageLogic.ImageLogics.ImageContainer
         /// <summary>
         /// Delete image from session
         /// </summary>
-        /// <param name="fullImages">IFullImage</param>
-        void DeleteImage(IFullImage fullImages);
+        /// <param name="fullImage">IFullImage</param>
+        void DeleteImage(IFullImage fullImage);
         /// <summary>
         /// Set count of available Images
         /// </summary>

@@ -1,4 +1,4 @@
-namespace Seldaza.ImageLogic.ProgresStausCollection
+namespace Seldaza.ImageLogic.ProgressStatusCollection
 {
     /// <summary>
     /// IProgress status collection interface
