@@ -101,7 +101,7 @@ namespace Seldaza.Sounds
         {
             // Subscribed on the UI thread with a strong reference, so the worker stays alive and
             // the toggle runs on the UI thread.
-            _eventAggregator.GetEvent<ChangeSoundState>().Subscribe(new Action(OnChangeSoundState), ThreadOption.UIThread, false);
+            _eventAggregator.GetEvent<ChangeSoundState>().Subscribe(OnChangeSoundState, ThreadOption.UIThread, false);
         }
 
         private void Play(System.IO.UnmanagedMemoryStream soundResource)
