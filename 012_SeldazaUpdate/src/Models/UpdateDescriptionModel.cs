@@ -35,7 +35,7 @@ namespace Seldaza.Update.Models
 
         #region Methods
 
-        public string GetUpdateDecription()
+        public string GetUpdateDescription()
         {
             return _requestHelper.GetUpdateDescription();
         }

@@ -96,12 +96,12 @@ namespace Seldaza.Update.Models
 
         private void OnCurrentViewChanged()
         {
-            ReiseViewChangedEvent();
+            RaiseViewChangedEvent();
         }
 
         private void OnUpdateFinishedEvent()
         {
-            ReiseUpdateFinishedEvent();
+            RaiseUpdateFinishedEvent();
         }
 
         private void OnLoadUpdateEvent()
@@ -134,12 +134,12 @@ namespace Seldaza.Update.Models
         }
 
 
-        private void ReiseViewChangedEvent()
+        private void RaiseViewChangedEvent()
         {
             ViewChanged?.Invoke(this, new EventArgs());
         }
 
-        private void ReiseUpdateFinishedEvent()
+        private void RaiseUpdateFinishedEvent()
         {
             UpdateFinished?.Invoke(this, new EventArgs());
         }

@@ -79,7 +79,7 @@ namespace Seldaza.Update.ViewModels
         {
             _updateDescriptionModel = new UpdateDescriptionModel();
             Version = _updateDescriptionModel.GetUpdateVersion();
-            Description = _updateDescriptionModel.GetUpdateDecription();
+            Description = _updateDescriptionModel.GetUpdateDescription();
         }
 
         #endregion

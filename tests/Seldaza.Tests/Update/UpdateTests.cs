@@ -54,7 +54,7 @@ namespace Seldaza.Tests.Update
                 var model = new UpdateDescriptionModel();
 
                 Assert.Equal("1.1.0", model.GetUpdateVersion());
-                Assert.Equal(File.ReadAllText(Path.Combine(UpdateServer.StandInFolder, "description.txt")), model.GetUpdateDecription());
+                Assert.Equal(File.ReadAllText(Path.Combine(UpdateServer.StandInFolder, "description.txt")), model.GetUpdateDescription());
             }
         }
 

@@ -2,7 +2,7 @@ namespace Seldaza.Update.Models.Interfaces
 {
     public interface IUpdateDescriptionModel
     {
-        string GetUpdateDecription();
+        string GetUpdateDescription();
 
         string GetUpdateVersion();
 
