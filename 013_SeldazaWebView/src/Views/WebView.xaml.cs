@@ -36,10 +36,10 @@ namespace Seldaza.WebView.Views
 					return;
 				}
 
-				foreach (var fileName in vm.GetJavaScriptList())
+				foreach (var script in vm.GetJavaScriptList())
 				{
 					// Each entry is run by ExecuteScriptAsync as script source in the loaded page.
-					browser.ExecuteScriptAsync(fileName);
+					browser.ExecuteScriptAsync(script);
 				}
 			};
 
